@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class CharacterManager : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}
