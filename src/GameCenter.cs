@@ -242,8 +242,8 @@ public class GameCenter : MonoBehaviour
         if (prizes.Length >= 3)
         {
             // A number that does not parse becomes 0.
-            int invenId = 0; int.TryParse(prizes[1], out invenId);
-            int num = 0; int.TryParse(prizes[2], out num);
+            int invenId = 0; int.TryParse(prizes[0], out invenId);
+            int num = 0; int.TryParse(prizes[1], out num);
             string curId = ItemManager.GetIdByItemId(invenId);
             if (curId.Equals("diamond"))
             {

@@ -10,6 +10,7 @@ public class Items {
 }
 	
 public class ItemManager : MonoBehaviour {  		
+	public enum SkillID { Bomb = 0, Shield = 1 }
 	
 	public static List<Items> items = new List<Items>();
 	

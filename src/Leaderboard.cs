@@ -99,7 +99,7 @@ public class Leaderboard : MonoBehaviour {
 				int j = i < myLeaderboardIndex ? i : i - 1;
 				LeaderboardInfo leaderboard = LeaderboardManager.leaderboard[j];
 				GameObject obj = NGUITools.AddChild(table, leaderboardCard);
-				obj.GetComponent<LeaderboardCard>().Setup(j + 1, leaderboard);
+				obj.GetComponent<LeaderboardCard>().Setup(i + 1, leaderboard);
 			}
 		}
 		

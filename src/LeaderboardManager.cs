@@ -71,6 +71,6 @@ public class LeaderboardManager : MonoBehaviour {
 		leaderboardData.Add("country",highLeaderboard.country);
 		leaderboardData.Add("score",highLeaderboard.score);
 		
-		return ZMiniJSON.Json.Serialize(leaderboardData);
+		return LT.Zdk.ZMiniJSON.Json.Serialize(leaderboardData);
 	}
 }

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Tank path and turret logic layered on Npc, which supplies state, moveSpeed and smokeObj.
+/// Tank path and turret logic layered on NpcPlane, which supplies state, moveSpeed and smokeObj.
 /// </summary>
-public class NpcTank : Npc {
+public class NpcTank : NpcPlane {
 
 	private int movePosIndex;
 	private bool waitDestroy;

@@ -141,7 +141,7 @@ public class Pause : MonoBehaviour
 				SetVibrate();
 			break;
             case "GameShop":
-                SVUIManager.Instance.OpenDialogByName("shop", string.Empty);
+                SVUIManager.Instance.OpenDialogByName("Shop", string.Empty);
             break;
 		}		
 	}

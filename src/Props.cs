@@ -141,6 +141,53 @@ public class Props : MonoBehaviour {
         thisTransform.Translate(Vector3.forward * 6f * Time.deltaTime);
     }
 
+    /// <summary>
+    /// Pick-up (RandomPropsTrans): applies the prop's effect by type, shows its text and returns it
+    /// to the pool. Types 2, 3, 11 and the coins 6/10 follow from this class; which coin is gold,
+    /// the amounts and types 0, 1, 4, 5 are chosen here.
+    /// </summary>
+    public void DestroyThis()
+    {
+        switch (type)
+        {
+            case 0://炸弹
+                UIManager.skillNum[0] += 1;
+                UIManager.Instance.SaveData();
+                break;
+            case 1://护盾
+                PCManager.Instance.AddShield(1);
+                break;
+            case 2://火力
+                PCManager.Instance.FireUp();
+                break;
+            case 3://火力全开
+                PCManager.Instance.FireFull();
+                break;
+            case 4://加血
+                PCManager.Instance.AddBlood(PCManager.Instance.armorAtt);
+                break;
+            case 5://加命
+                PCManager.AddLife(1);
+                break;
+            case 6://金币
+                UIManager.AddGoldTemp(10);
+                break;
+            case 10://钻石
+                UIManager.AddDiamodTemp(1);
+                break;
+            case 11://礼包: the game pauses until the dialog is bought or closed
+                UIManager.GiftNumberInScreen--;
+                UIManager.isClickButton = true;
+                GameRun.GameState = GameRun.GAMESTATE.GamePause;
+                SVUIManager.Instance.OpenDialogByName("GiftDialogProp").GetComponent<GiftDialogProp>().SetUp(1, ResumeIfSuccess, ResumeGame);
+                break;
+        }
+        ScreenPos();
+        // A pooled prop comes back still, not already pulled to the player.
+        startMove = false;
+        ObjectBuffer.DestroyBufferObject(gameObject);
+    }
+
     void ScreenPos()
     {
         if (type == 6 || type == 10)

@@ -6,6 +6,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public class UIManager : MonoBehaviour
 {
 	public delegate void ResourceChangeHandler();
+	public enum GameMode { GameMode1 = 1 }
 
 	public static ObscuredInt[] planeUnlock = new ObscuredInt[4];
 	public static ObscuredInt[] planeTry = new ObscuredInt[4];
@@ -442,7 +443,7 @@ public class UIManager : MonoBehaviour
 	}
 	
 	public void BossDead() {
-		Invoke("GameWin", 3);
+		Invoke("OnGameWin", 3);
 	}
 	private void OnPlaneGoUp() {
 		stopMove = true;

@@ -1,0 +1,87 @@
+// Stand-in for NGUI 2.x UICamera (NGUI is not shipped here), written from the game's callers. Here it is
+// the touch screen: the host's typed lines reach the active objects under "UI Root (2D)" as NGUI events.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	public bool allowMultiTouch = true;
+
+	// Press, release and click on the named object.
+	public static bool Click(string name)
+	{
+		GameObject go = Find(name);
+		if (go == null) return false;
+		Send(go, "OnPress", true);
+		Send(go, "OnPress", false);
+		Send(go, "OnClick", null);
+		return true;
+	}
+
+	// Press, drag by delta, release.
+	public static bool Drag(string name, Vector2 delta)
+	{
+		GameObject go = Find(name);
+		if (go == null) return false;
+		Send(go, "OnPress", true);
+		Send(go, "OnDrag", delta);
+		Send(go, "OnPress", false);
+		return true;
+	}
+
+	public static bool Type(string name, string text)
+	{
+		GameObject go = Find(name);
+		UIInput input = go == null ? null : go.GetComponent<UIInput>();
+		if (input == null) return false;
+		input.text = text;
+		return true;
+	}
+
+	// Each active label as "PATH: TEXT" and sprite as "PATH: [NAME]", in hierarchy order.
+	public static List<string> Screen()
+	{
+		var lines = new List<string>();
+		GameObject root = GameObject.Find("UI Root (2D)");
+		if (root != null) List(root.transform, "", lines);
+		return lines;
+	}
+
+	static void List(Transform parent, string path, List<string> lines)
+	{
+		foreach (Transform t in parent)
+		{
+			if (!t.gameObject.activeInHierarchy) continue;
+			string p = path + t.name;
+			foreach (UIWidget w in t.gameObject.GetComponents<UIWidget>())
+			{
+				UILabel l = w as UILabel;
+				if (w.enabled) lines.Add(p + ": " + (l != null ? l.text.Replace("\n", " / ") : "[" + ((UISprite)w).spriteName + "]"));
+			}
+			List(t, p + "/", lines);
+		}
+	}
+
+	static void Send(GameObject go, string message, object value)
+	{
+		go.transform.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// The active object of that name under the UI root; the most recently created if several.
+	static GameObject Find(string name)
+	{
+		GameObject root = GameObject.Find("UI Root (2D)"), best = null;
+		if (root != null) Find(root.transform, name, ref best);
+		return best;
+	}
+
+	static void Find(Transform parent, string name, ref GameObject best)
+	{
+		foreach (Transform t in parent)
+			if (t.gameObject.activeInHierarchy)
+			{
+				if (t.name == name && (best == null || t.gameObject.GetInstanceID() > best.GetInstanceID())) best = t.gameObject;
+				Find(t, name, ref best);
+			}
+	}
+}
