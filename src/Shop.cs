@@ -12,6 +12,12 @@ public class Shop : MonoBehaviour
 		Instance = this;
 	}
 
+	// SelectPlane locks the input before it opens the shop.
+	void Start()
+	{
+		UIManager.isClickButton = false;
+	}
+
 	void OnDestroy()
 	{
 		Instance = null;
@@ -27,7 +33,6 @@ public class Shop : MonoBehaviour
 	{
 		if (name == "Return")
 		{
-			UIManager.isClickButton = false;
 			SVUIManager.Instance.OpenDialogByName("SelectPlane");
 			SVUIManager.Instance.CloseDialog(gameObject);
 		}

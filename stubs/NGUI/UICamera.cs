@@ -7,14 +7,12 @@ public class UICamera : MonoBehaviour
 {
 	public bool allowMultiTouch = true;
 
-	// Press, release and click on the named object.
+	// Press, release and click on the named object, in the next frame (NGUI delivers them from its Update).
 	public static bool Click(string name)
 	{
 		GameObject go = Find(name);
 		if (go == null) return false;
-		Send(go, "OnPress", true);
-		Send(go, "OnPress", false);
-		Send(go, "OnClick", null);
+		Engine.Post(() => { Send(go, "OnPress", true); Send(go, "OnPress", false); Send(go, "OnClick", null); });
 		return true;
 	}
 
@@ -23,9 +21,7 @@ public class UICamera : MonoBehaviour
 	{
 		GameObject go = Find(name);
 		if (go == null) return false;
-		Send(go, "OnPress", true);
-		Send(go, "OnDrag", delta);
-		Send(go, "OnPress", false);
+		Engine.Post(() => { Send(go, "OnPress", true); Send(go, "OnDrag", delta); Send(go, "OnPress", false); });
 		return true;
 	}
 
