@@ -82,6 +82,7 @@ public class HangarTests : Play
 		ToHangar();
 		Do("click Levelup", "wait 1");
 		Assert.Contains("Camera/SelectPlane/AttPanel/Up/Cost: 500", Screen);
+		Assert.Contains(com.aldenia.gamecenter.sdk.offline.api.LogAPI.Sent, line => line.Contains("PageTo=飞机升级界面"));
 		Do("click Levelup");
 		Assert.Contains("Camera/SelectPlane/AttPanel/Up/CurLevel: [lv_2]", Screen);
 		Assert.Equal("2", Saved("pcLevel0"));
@@ -117,6 +118,18 @@ public class HangarTests : Play
 		Do("click Return", "wait 1");
 		Assert.Null(Shop.Instance);
 		Assert.Contains("Camera/SelectPlane/Select/Confirm", Screen);
+	}
+
+	[Fact]
+	public void UnlockedEndlessModeStartsFromTheMenuAndLoadsTheEndlessScene()
+	{
+		UIManager.isMode2Locked = false;
+		Do("click Mode2StartButton", "wait 1");
+		Assert.Contains("Camera/SelectPlane/Select/Mode: 无尽模式", Screen);
+		Assert.DoesNotContain("StartGame2/Lock", Screen);
+		Do("click StartGame2", "wait 1.5");
+		Assert.Equal(2, UIManager.curGameMode);
+		Assert.Equal("GameScene09", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -171,4 +171,57 @@ public class LevelTests : Play
 		Assert.Contains("Camera/LeaderboardChange/", Screen);
 		Assert.Equal("", Errors);
 	}
+
+	[Fact]
+	public void TheFirstLevelsTalkEndsInTheIntroTutorialWhoseLastStepIsSaved()
+	{
+		Level(1, 0);
+		UIManager.IntTeach = 0;
+		GameRun.Instance.ShowTalk(0);
+		Do("wait 5");
+		Assert.Contains("/TeachPanel(Clone)/Step0: ", Screen);
+		Assert.Equal(0f, Time.timeScale);
+		Do("click Step0", "click Step1", "click Step2");
+		Assert.Equal("1", Saved("IntTeach"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain("TeachPanel", Screen);
+	}
+
+	[Fact]
+	public void TheSuperPackInALevelPausesTheGameUntilItsOfferCloses()
+	{
+		Level(1, 0);
+		GameRun.Instance.ShowTalk(0);
+		Do("wait 5", "click Skill05", "wait 0.5");
+		Assert.Contains("Camera/GiftDialogNormal/Name: [gift20]", Screen);
+		Assert.Equal(GameRun.GAMESTATE.GamePause, GameRun.GameState);
+		Do("click CloseButton");
+		Assert.Equal(GameRun.GAMESTATE.GameRun, GameRun.GameState);
+	}
+
+	[Fact]
+	public void ATrialPlaneFromTheDailyRewardIsLockedAgainAfterAWin()
+	{
+		DailyRewardManager.dailyRewardDayNum = 7;
+		DailyRewardManager.dailyRewardPreDayString = System.DateTime.Now.AddDays(-2).ToString();
+		DailyRewardManager.OpenDailyRewardDialog();
+		Do("click OkButton", "click OkButton");
+		Assert.Equal(1, (int)UIManager.planeTry[3]);
+		Assert.Equal(5, PCManager.Instance.pcList[3].pcLevel);
+		SelectPlane.curPlane = 3;
+		Level(1, 0);
+		Open<GameWin>("GameWin");
+		Do("wait 0.5");
+		Assert.Equal(0, (int)UIManager.planeUnlock[3]);
+		Assert.Equal(1, PCManager.Instance.pcList[3].pcLevel);
+	}
+
+	[Fact]
+	public void TheTimedCoinsWidgetPaysItsFirstClaim()
+	{
+		UIManager.Instance.InsGift(0);
+		Do("click GetCoins");
+		Assert.Equal(100, (int)UIManager.golds);
+		Assert.Equal(70, UIManager.giftTime);
+	}
 }
