@@ -108,7 +108,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	// A running coroutine: a stack of iterators (a yielded IEnumerator runs nested) and what it waits for.
