@@ -21,9 +21,7 @@ namespace UnityEngine
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
-			const BindingFlags flags = BindingFlags.Static | BindingFlags.Public;
-			FieldInfo f = m_Class.GetField(fieldName, flags);
-			return (FieldType)(f != null ? f.GetValue(null) : m_Class.GetProperty(fieldName, flags).GetValue(null));
+			return (FieldType)m_Class.GetField(fieldName, BindingFlags.Static | BindingFlags.Public).GetValue(null);
 		}
 
 		object Call(string methodName, object[] args)

@@ -20,7 +20,7 @@ namespace UnityEngine
 		static readonly List<Object> s_DestroyQueue = new List<Object>();
 		static readonly List<KeyValuePair<Object, float>> s_LaterDestroys = new List<KeyValuePair<Object, float>>();
 		static readonly List<Action> s_Posted = new List<Action>();
-		static readonly Dictionary<string, MethodInfo[]> s_Methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(Type, string), MethodInfo[]> s_Methods = new Dictionary<(Type, string), MethodInfo[]>();
 		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
 		internal class Invocation { public MonoBehaviour target; public string method; public float time, rate; }
@@ -227,15 +227,14 @@ namespace UnityEngine
 
 		static MethodInfo[] Methods(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
 			MethodInfo[] found;
-			if (!s_Methods.TryGetValue(key, out found))
+			if (!s_Methods.TryGetValue((type, name), out found))
 			{
 				var list = new List<MethodInfo>();
 				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 					foreach (MethodInfo m in t.GetMethods(Members))
 						if (m.Name == name && !m.IsGenericMethod) list.Add(m);
-				s_Methods[key] = found = list.ToArray();
+				s_Methods[(type, name)] = found = list.ToArray();
 			}
 			return found;
 		}

@@ -98,17 +98,6 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject go in Engine.s_Objects.ToArray())
-					if (go.name == parts[0] && go.transform.parent == null && go.activeInHierarchy)
-					{
-						Transform t = go.transform.Find(parts[1]);
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
 			foreach (GameObject go in Engine.s_Objects.ToArray())
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
