@@ -63,21 +63,23 @@ public class UICamera : MonoBehaviour
 		go.transform.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 	}
 
-	// The active object of that name under the UI root; the most recently created if several.
+	// The active object under the UI root whose path, as Screen prints it, is or ends with "/" + name (so a bare
+	// name or the end of a path); the most recently created if several.
 	static GameObject Find(string name)
 	{
 		GameObject root = GameObject.Find("UI Root (2D)"), best = null;
-		if (root != null) Find(root.transform, name, ref best);
+		if (root != null) Find(root.transform, "", name, ref best);
 		return best;
 	}
 
-	static void Find(Transform parent, string name, ref GameObject best)
+	static void Find(Transform parent, string path, string name, ref GameObject best)
 	{
 		foreach (Transform t in parent)
 			if (t.gameObject.activeInHierarchy)
 			{
-				if (t.name == name && (best == null || t.gameObject.GetInstanceID() > best.GetInstanceID())) best = t.gameObject;
-				Find(t, name, ref best);
+				string p = path + t.name;
+				if ((p == name || p.EndsWith("/" + name)) && (best == null || t.gameObject.GetInstanceID() > best.GetInstanceID())) best = t.gameObject;
+				Find(t, p + "/", name, ref best);
 			}
 	}
 }

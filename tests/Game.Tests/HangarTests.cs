@@ -96,6 +96,20 @@ public class HangarTests : Play
 	}
 
 	[Fact]
+	public void OnceTheUpgradePanelHasBeenOpenTheNextPlanesUpgradeRaisesThatPlane()
+	{
+		UIManager.golds = 2000;
+		UIManager.planeUnlock[1] = 1;
+		ToHangar();
+		Do("click Levelup", "wait 1", "click Levelup", "click Return", "wait 1", "click Tab1", "click Select/Levelup", "wait 1");
+		Assert.Contains("Camera/SelectPlane/AttPanel/Up/CurLevel: [lv_1]", Screen);
+		Do("click Levelup");
+		Assert.Equal("2", Saved("pcLevel1"));
+		Assert.Equal("2", Saved("pcLevel0"));
+		Assert.Equal("1500", Saved("golds"));
+	}
+
+	[Fact]
 	public void AGiftPaidInDiamondsGrantsItsRewards()
 	{
 		UIManager.diamonds = 25;
