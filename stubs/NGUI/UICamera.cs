@@ -38,24 +38,15 @@ public class UICamera : MonoBehaviour
 	public static List<string> Screen()
 	{
 		var lines = new List<string>();
-		GameObject root = GameObject.Find("UI Root (2D)");
-		if (root != null) List(root.transform, "", lines);
-		return lines;
-	}
-
-	static void List(Transform parent, string path, List<string> lines)
-	{
-		foreach (Transform t in parent)
+		Walk((go, path) =>
 		{
-			if (!t.gameObject.activeInHierarchy) continue;
-			string p = path + t.name;
-			foreach (UIWidget w in t.gameObject.GetComponents<UIWidget>())
+			foreach (UIWidget w in go.GetComponents<UIWidget>())
 			{
 				UILabel l = w as UILabel;
-				if (w.enabled) lines.Add(p + ": " + (l != null ? l.text.Replace("\n", " / ") : "[" + ((UISprite)w).spriteName + "]"));
+				if (w.enabled) lines.Add(path + ": " + (l != null ? l.text.Replace("\n", " / ") : "[" + ((UISprite)w).spriteName + "]"));
 			}
-			List(t, p + "/", lines);
-		}
+		});
+		return lines;
 	}
 
 	static void Send(GameObject go, string message, object value)
@@ -67,19 +58,28 @@ public class UICamera : MonoBehaviour
 	// name or the end of a path); the most recently created if several.
 	static GameObject Find(string name)
 	{
-		GameObject root = GameObject.Find("UI Root (2D)"), best = null;
-		if (root != null) Find(root.transform, "", name, ref best);
+		GameObject best = null;
+		Walk((go, path) =>
+		{
+			if ((path == name || path.EndsWith("/" + name)) && (best == null || go.GetInstanceID() > best.GetInstanceID())) best = go;
+		});
 		return best;
 	}
 
-	static void Find(Transform parent, string path, string name, ref GameObject best)
+	// Visits each active object under the UI root with its path, in hierarchy order.
+	static void Walk(System.Action<GameObject, string> visit)
+	{
+		GameObject root = GameObject.Find("UI Root (2D)");
+		if (root != null) Walk(root.transform, "", visit);
+	}
+
+	static void Walk(Transform parent, string path, System.Action<GameObject, string> visit)
 	{
 		foreach (Transform t in parent)
 			if (t.gameObject.activeInHierarchy)
 			{
-				string p = path + t.name;
-				if ((p == name || p.EndsWith("/" + name)) && (best == null || t.gameObject.GetInstanceID() > best.GetInstanceID())) best = t.gameObject;
-				Find(t, p + "/", name, ref best);
+				visit(t.gameObject, path + t.name);
+				Walk(t, path + t.name + "/", visit);
 			}
 	}
 }
