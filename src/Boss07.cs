@@ -41,7 +41,7 @@ public class Boss07 : Boss
 			flower[17].enabled = false;
 			break;
 		case "BOSS07_03":
-			anima[2].Stop("Rotate02");
+			anima[2].Stop("Rotate01");
 			flower[18].enabled = false;
 			break;
 		case "BOSS07_02":

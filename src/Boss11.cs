@@ -50,7 +50,7 @@ public class Boss11 : Boss {
 		    // Health thresholds drive the emitters. From 0.8 to 0.5 flowers 1–2 are on, from 0.5
 		    // to 0.3 flowers 3–4 replace them, and below 0.3 flowers 1–2 come back while 3–4 stay
 		    // on.
-		    if (state!="dead" && state!="waitDestroy" && state!="move")
+		    if (state!="dead" && state!="dead1" && state!="waitDestroy" && state!="move")
 			{
 				if (boss.curBlood / boss.maxBlood < 0.3f)
 				{

@@ -40,6 +40,7 @@ public class Bullet_ChangeSpeed : BulletAttribute
 	// Update is called once per frame
 	void Update () 
     {
+        base.Update();
         if (PCManager.destroyNpcBullet == true)//战士地震
         {
             DestroyObj();

@@ -27,6 +27,7 @@ public class Bullet_Curve : BulletAttribute
 	// Update is called once per frame
 	void Update () 
     {
+        base.Update();
         if (PCManager.destroyNpcBullet == true)//战士地震
         {
             DestroyObj();

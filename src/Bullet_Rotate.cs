@@ -45,6 +45,7 @@ public class Bullet_Rotate : BulletAttribute
 	// Update is called once per frame
 	void Update () 
     {
+        base.Update();
         if (PCManager.destroyNpcBullet == true)//战士地震
         {
             DestroyObj();

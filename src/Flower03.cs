@@ -10,15 +10,15 @@ public class Flower03 : FlowerAttribute
     /// </summary>
     public float Delay;
     /// <summary>
-    /// Static, so all Flower03 instances share one delay, and any instance enabling or firing
-    /// overwrites it.
+    /// Per instance, so one emitter enabling or firing leaves the others' delays alone.
     /// </summary>
-    private static float DelayX;
+    private float DelayX;
     public float EachTime;
     public int type = 1;
 
     public void OnEnable()
     {
+        base.OnEnable();
         DelayX = Delay;
     }
 	// Use this for initialization

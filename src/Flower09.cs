@@ -7,7 +7,7 @@ public class Flower09 : FlowerAttribute
 {
     public float Delay;
     /// <summary>
-    /// Per instance, unlike the shared static delay in Flower03.
+    /// Per instance, as in Flower03.
     /// </summary>
     private float DelayX;
 	// Use this for initialization
@@ -19,6 +19,7 @@ public class Flower09 : FlowerAttribute
 
     public void OnEnable()
     {
+        base.OnEnable();
         DelayX = Delay;
     }
 

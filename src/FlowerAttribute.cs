@@ -58,8 +58,14 @@ public class FlowerAttribute : MonoBehaviour {
             thisObj = thisTrans.gameObject;
         }
     }
+    /// <summary>
+    /// An emitter enabled again starts a fresh cycle: a deactivated object's cycle was stopped
+    /// midway, and one left running while the component was off would fire twice.
+    /// </summary>
     public void OnEnable()
     {
+        StopAllCoroutines();
+        isShoot = true;
     }
 
     /// <summary>

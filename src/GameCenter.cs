@@ -213,18 +213,18 @@ public class GameCenter : MonoBehaviour
     private void giveUserReward(string message)
     {
 
-        Dictionary<String, String> body = null;
+        Dictionary<String, object> body = null;
         if (message != null)
         {
-            // The cast needs every value in the JSON to be a string.
-            body = (Dictionary<String, String>)Json.Deserialize(message);
+            // MiniJSON reads a JSON object as a dictionary of objects; "data" holds a string.
+            body = (Dictionary<String, object>)Json.Deserialize(message);
         }
         if (body != null)
         {
-            string data = string.Empty;
+            object data = string.Empty;
             body.TryGetValue("data", out data);
             // A body with no "data" key leaves data null here.
-            string[] datas = data.Split(',');
+            string[] datas = ((string)data).Split(',');
             foreach (string dt in datas)
             {
                 addInventory(dt, "GiveUserReward_Add");

@@ -113,10 +113,12 @@ public class GameRun : MonoBehaviour {
 
 		talkLevel = TalkManager.talkLevel[index];
 
-		// An empty first entry marks a level with no dialogue; returning here leaves isInTalk and
-		// the time scale untouched.
+		// An empty first entry marks a level with no dialogue, which ends at once as a finished talk
+		// does, so the talk flag set at the level's start or the boss warning is cleared.
 		if (talkLevel.content[0].Equals(String.Empty))
 		{
+			curTalkIndex = talkLevel.content.Length;
+			NextTalk();
 			return;
 		}
 		

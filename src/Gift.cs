@@ -79,13 +79,15 @@ public class Gift : MonoBehaviour {
 		}
 		else
 		{
-			// When the three wait times add up to more than 3599 s, an extra 20000 gold is paid
-			// out.
+			// When the three wait times add up to more than 3599 s, the claim pays 20000 gold
+			// instead and the wait stays at 3599 s.
 			if(UIManager.getGiftTime[0]+UIManager.getGiftTime[1]+UIManager.getGiftTime[2] > 3599)
 			{
 				UIManager.giftTime = 3599;
 				UIManager.AddGold(20000);
 				UIManager.SetMessage ("恭喜获得20000金币,下次可以获得20000金币");
+				Init();
+				return;
 			}
 			// After the first three claims, the wait and the coins are each the sum of the last
 			// three, shifted along. For example, times 60, 120, 300 become 120, 300, 480.

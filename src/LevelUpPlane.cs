@@ -584,7 +584,7 @@ public class LevelUpPlane : MonoBehaviour
         if (result == "Positive")
         {
             UIManager.ChangeAchievement(4);
-            UIManager.planeUnlock[this.curPlane] = 1;
+            UIManager.planeUnlock[this.selectPlane.buyPlaneIndex] = 1;
             UIManager.Instance.SaveData();
             SoundManager.mInstance.PlaySound(SoundManager.mInstance.upAudio, 1f, false);
             this.Show(this.curPlane);

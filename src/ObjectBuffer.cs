@@ -59,6 +59,7 @@ public class Buffer{
 		for(int i = 0; i < bufferSize; ++ i){
 			Object.Destroy(objects[i]);
 		}
+		Object.Destroy(objParent);
 	}
 }
 
@@ -163,6 +164,12 @@ public class ObjectBuffer : MonoBehaviour {
 			buffer[i].objParent.transform.parent = thisTransform;
 			// Hashtable.Add throws if the same prefab appears twice across the lists.
 			hash.Add(buffer[i].prefab, i);
+		}
+		// Player pools take indices that continue after the boss pools, as in initBuffer.
+		for (int i = 0; i < pcbufferList.Count; ++i) {
+			pcbufferList[i].Init();
+			pcbufferList[i].objParent.transform.parent = thisTransform;
+			hash.Add(pcbufferList[i].prefab, buffer.Count + i);
 		}
 	}
 	

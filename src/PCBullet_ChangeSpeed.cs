@@ -42,8 +42,8 @@ public class PCBullet_ChangeSpeed : MonoBehaviour
 		}
 		
 		curSpeed = speed;
-		StopAllCoroutines ();
-		StartCoroutine (changeSpeed ());
+		StopCoroutine ("changeSpeed");
+		StartCoroutine ("changeSpeed");
 	}
 	
 	void OnEnable ()
@@ -98,7 +98,7 @@ public class PCBullet_ChangeSpeed : MonoBehaviour
 	{
 		if (timeList == null || speedList == null)
 		{
-			yield return null;
+			yield break;
 		}
 		
 		// Only as many steps run as timeList has entries. A missing speed entry keeps the previous

@@ -42,8 +42,8 @@ public class PCBullet_Rotate : MonoBehaviour
 		initAngle = _transform.rotation.eulerAngles;
 		
 		angle = _transform.rotation.eulerAngles.y;
-		StopAllCoroutines();
-		StartCoroutine(changeRotation());
+		StopCoroutine("changeRotation");
+		StartCoroutine("changeRotation");
 	}
 	
 	void OnEnable()
@@ -105,7 +105,7 @@ public class PCBullet_Rotate : MonoBehaviour
 	IEnumerator changeRotation()
 	{
 		if (timeList == null || rotationList == null){
-			yield return null;
+			yield break;
 		}
 		
 		for (int i = 0; i < timeList.Count; i++){

@@ -18,6 +18,7 @@ public class PCFlower01 : FlowerAttribute
 	
 	public void OnEnable()
 	{
+		StopAllCoroutines();
 		StartCoroutine(Flower());
 	}
 	
@@ -38,8 +39,8 @@ public class PCFlower01 : FlowerAttribute
 				yield return new WaitForSeconds(numTime);
 			}
 			
-			// curLevel is never assigned here, so it stays 0 and the first fire rate is always
-			// used.
+			// The rate of the plane's current level, read each round so an upgrade shows at once.
+			curLevel = curPc.pcLevel - 1;
 			float fireRate = curPc.fireRates[curLevel];
 			yield return new WaitForSeconds(fireRate);
 		}

@@ -20,6 +20,7 @@ public class PCFlower03 : FlowerAttribute
 	public void OnEnable()
 	{
 		DelayX = Delay;
+		StopAllCoroutines();
 		StartCoroutine(Flower());
 	}
 	

@@ -17,6 +17,7 @@ public class PCFlower08 : FlowerAttribute
 	
 	public void OnEnable()
 	{
+		StopAllCoroutines();
 		StartCoroutine(Flower());
 	}
 	

@@ -19,6 +19,7 @@ public class PCFlower09 : FlowerAttribute
 	public void OnEnable()
 	{
 		DelayX = Delay;
+		StopAllCoroutines();
 		StartCoroutine(Flower());
 	}
 	

@@ -514,32 +514,34 @@ public class PCManager : MonoBehaviour
         {
             return;
         }
-        // Only the current fire type's guns are switched off. Guns left on under another type stay
-        // active, so call this before changing the type.
-        int type = pcList[currentPC].fireType;
-        for (int i = 0; i < ctrl.fireType[type].fire01.Length; i++)
+        // Every fire type's guns are switched off, so after a change of type none of the old
+        // type's guns stay active.
+        for (int type = 0; type < ctrl.fireType.Length; type++)
         {
-            ctrl.fireType[type].fire01[i].SetActive(false);
-        }
-        for (int i = 0; i < ctrl.fireType[type].fire02.Length; i++)
-        {
-            ctrl.fireType[type].fire02[i].SetActive(false);
-        }
-        for (int i = 0; i < ctrl.fireType[type].fire03.Length; i++)
-        {
-            ctrl.fireType[type].fire03[i].SetActive(false);
-        }
-        for (int i = 0; i < ctrl.fireType[type].fire04.Length; i++)
-        {
-            ctrl.fireType[type].fire04[i].SetActive(false);
-        }
-        for (int i = 0; i < ctrl.fireType[type].fire05.Length; i++)
-        {
-            ctrl.fireType[type].fire05[i].SetActive(false);
-        }
-        for (int i = 0; i < ctrl.fireType[type].fire06.Length; i++)
-        {
-            ctrl.fireType[type].fire06[i].SetActive(false);
+            for (int i = 0; i < ctrl.fireType[type].fire01.Length; i++)
+            {
+                ctrl.fireType[type].fire01[i].SetActive(false);
+            }
+            for (int i = 0; i < ctrl.fireType[type].fire02.Length; i++)
+            {
+                ctrl.fireType[type].fire02[i].SetActive(false);
+            }
+            for (int i = 0; i < ctrl.fireType[type].fire03.Length; i++)
+            {
+                ctrl.fireType[type].fire03[i].SetActive(false);
+            }
+            for (int i = 0; i < ctrl.fireType[type].fire04.Length; i++)
+            {
+                ctrl.fireType[type].fire04[i].SetActive(false);
+            }
+            for (int i = 0; i < ctrl.fireType[type].fire05.Length; i++)
+            {
+                ctrl.fireType[type].fire05[i].SetActive(false);
+            }
+            for (int i = 0; i < ctrl.fireType[type].fire06.Length; i++)
+            {
+                ctrl.fireType[type].fire06[i].SetActive(false);
+            }
         }
     }
 
@@ -973,8 +975,8 @@ public class PCManager : MonoBehaviour
             {
                 wingmanState = "dead";
                 // When the escort time ends, the player drops from level 5 to 4 and the guns are
-                // rebuilt.
-                fireLevel = 4;
+                // rebuilt; a level already lost to a hit stays lost.
+                if (fireLevel > 4) fireLevel = 4;
                 if (BaoZouEffect != null)
                 {
                     BaoZouEffect.SetActive(false);

@@ -153,7 +153,7 @@ public class SelectLevels : MonoBehaviour
 			return;
 		}
 		
-		for(int i = 0;i < 2;i++)
+		for(int i = 0;i < facility.Length;i++)
 		{
 			if(i == UIManager.gameFacilityValue - 1)
 				facility[i].spriteName = "Light";

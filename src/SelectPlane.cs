@@ -64,6 +64,7 @@ public class SelectPlane : MonoBehaviour
     private bool[] isTipGiftList;
     private GameObject planeObj;
     private Action buyPlaneHandler;
+    public int buyPlaneIndex { get; private set; }
 
     public ButtonAction dragPlane;
     private float dragOffset;
@@ -750,6 +751,7 @@ public class SelectPlane : MonoBehaviour
         // The handler is stored so BuyPlaneCallback can run it once after a successful purchase,
         // then clear it.
         buyPlaneHandler = action;
+        buyPlaneIndex = planeIndex;
 	    Action onFailAction = () =>
 	    {
             if (UIManager.UIFocus == "selectPlane")
@@ -792,9 +794,9 @@ public class SelectPlane : MonoBehaviour
         if (result == "Positive")
         {
             UIManager.ChangeAchievement(Achievement_Type.PcLevelUpTimes);
-            // The plane unlocked is curPlane at callback time, not the index the purchase began
-            // with, so curPlane must not change while a purchase is pending.
-            UIManager.planeUnlock[curPlane] = 1;
+            // The plane unlocked is the one the purchase began with, even if another plane is
+            // shown by the time the payment answers.
+            UIManager.planeUnlock[buyPlaneIndex] = 1;
             UIManager.Instance.SaveData();
             SoundManager.mInstance.PlaySound(SoundManager.mInstance.upAudio, 1.0f, false);
 			Finalize();

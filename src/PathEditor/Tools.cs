@@ -54,11 +54,14 @@ namespace PathEditor
             int pos = Mathf.Max(path.LastIndexOf('/'), path.LastIndexOf('\\'));
             if (pos == -1)
             {
-                // With no separator, pos+1 would skip the first character; name.Substring(1) then
-                // drops it.
+                // With no separator the name starts at the first character.
                 pos = 0;
             }
-            string name = path.Substring(pos + 1);
+            else
+            {
+                pos++;
+            }
+            string name = path.Substring(pos);
             int dot = name.LastIndexOf('.');
             if (dot == -1)
             {

@@ -29,6 +29,14 @@ public class AccountTests : Play
 	}
 
 	[Fact]
+	public void TheSdksLegacyRewardCallbackGrantsItsItems()
+	{
+		GameObject.Find("SDKLinkUI").SendMessage("giveUserReward", "{\"data\":\"11_500_0,12_20_0\"}");
+		Assert.Equal(500, (int)UIManager.golds);
+		Assert.Equal(20, (int)UIManager.diamonds);
+	}
+
+	[Fact]
 	public void AnUnlistedCdKeyIsRefusedAndAnEmptyOneIsNotSent()
 	{
 		RedeemCode("NOSUCHCODE");

@@ -49,6 +49,28 @@ public class HangarTests : Play
 	}
 
 	[Fact]
+	public void APaidPlaneIsTheOneUnlockedThoughAnotherIsShownWhenThePaymentAnswers()
+	{
+		PaymentJoy.Result = "1";
+		ToHangar();
+		Do("click Tab3");
+		SelectPlane.Instance.ButtonMessage("Buy");
+		SelectPlane.Instance.ButtonMessage("HintArrowsL");
+		Do("wait 0.5");
+		Assert.Equal(1, (int)UIManager.planeUnlock[3]);
+		Assert.Equal(0, (int)UIManager.planeUnlock[2]);
+	}
+
+	[Fact]
+	public void PreviewBulletsAreRemovedByTheirTimer()
+	{
+		ToHangar();
+		Component[] bullets = { new GameObject("Shot").AddComponent<PCBullet_ChangeSpeed>(), new GameObject("Shot").AddComponent<PCBullet_Rotate>() };
+		Do("wait 1.5");
+		Assert.All(bullets, bullet => Assert.True(bullet == null));
+	}
+
+	[Fact]
 	public void AShortfallShowsTheToastAndTheTopUpOfferAndKeepsThePlaneLocked()
 	{
 		UIManager.golds = 1999;
@@ -157,6 +179,10 @@ public class HangarTests : Play
 		Do("click Hard");
 		Assert.Contains("Camera/MessagePanel/Label: 第八关普通难度通 / 关后开启", Screen);
 		Assert.Equal(1, UIManager.gameFacilityValue);
+		UIManager.FacilityValue = 3;
+		Do("click Hard");
+		Assert.Contains("Camera/SelectLevels/Facility/Hard/Mark: [Light]", Screen);
+		Assert.Contains("Camera/SelectLevels/Facility/Easy/Mark: [Dark]", Screen);
 		Do("click Confirm", "wait 0.5");
 		Assert.Contains("Camera/Loading/", Screen);
 		Assert.DoesNotContain("SelectLevels", Screen);

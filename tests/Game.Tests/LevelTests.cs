@@ -1,5 +1,6 @@
 // Jobs that need a level scene (J25-J39), from their own entries with the boot objects in place. The
 // level scenes are engine scenes that are not written, so Level() puts in what a level holds for them.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -132,6 +133,9 @@ public class LevelTests : Play
 		Do("click Continue", "wait 0.5");
 		Assert.Equal(GameRun.GAMESTATE.GameRun, GameRun.GameState);
 		Assert.Equal(1f, Time.timeScale);
+		TalkManager.talkLevel[9] = new TalkLevel { content = new[] { "" } };
+		GameRun.Instance.StartCoroutine(GameRun.Instance.ShowBossWarning());
+		Do("wait 4");
 		Do("key Escape", "wait 0.5", "click Return", "wait 0.5", "click ConfimButton", "wait 1");
 		Assert.Contains("Camera/SelectPlane/", Screen);
 		Assert.Null(GameRun.Instance);
@@ -223,5 +227,163 @@ public class LevelTests : Play
 		Do("click GetCoins");
 		Assert.Equal(100, (int)UIManager.golds);
 		Assert.Equal(70, UIManager.giftTime);
+		UIManager.giftTime = 0;
+		UIManager.getGiftIndex = 3;
+		UIManager.getGiftTime[0] = UIManager.getGiftTime[1] = UIManager.getGiftTime[2] = 1200;
+		Do("wait 0.1", "click GetCoins");
+		Assert.Equal(20100, (int)UIManager.golds);
+		Assert.Equal(3599, UIManager.giftTime);
+	}
+
+	// The level's ObjectBuffer as the scene holds it, with one pool per bullet prefab given; the
+	// active objects of a pool are the shots fired from it.
+	Transform[] Pools(params GameObject[] shots)
+	{
+		GameObject scene = Inactive("Scene");
+		var holder = new GameObject("Pools");
+		holder.transform.parent = scene.transform;
+		ObjectBuffer pools = holder.AddComponent<ObjectBuffer>();
+		foreach (var field in typeof(ObjectBuffer).GetFields())
+			if (field.FieldType == typeof(List<Buffer>)) field.SetValue(pools, new List<Buffer>());
+		foreach (GameObject shot in shots) pools.buffer.Add(new Buffer { prefab = shot, bufferSize = 20 });
+		scene.SetActive(true);
+		Do("wait 0.5");
+		return pools.buffer.Select(b => b.objParent.transform).ToArray();
+	}
+
+	static int Shots(Transform pool) { return pool.Cast<Transform>().Count(shot => shot.gameObject.activeSelf); }
+
+	static GameObject Inactive(string name)
+	{
+		var go = new GameObject(name);
+		go.SetActive(false);
+		return go;
+	}
+
+	// An emitter on screen on the inactive object carrier, firing shot from its own position.
+	static T Gun<T>(GameObject carrier, GameObject shot) where T : FlowerAttribute
+	{
+		var gun = new GameObject(typeof(T).Name);
+		gun.transform.parent = carrier.transform;
+		gun.transform.position = new Vector3(100, 300, 0);
+		T flower = gun.AddComponent<T>();
+		flower.bullet = shot;
+		flower.bulletPos = new[] { gun.transform };
+		return flower;
+	}
+
+	[Fact]
+	public void EnemyEmittersWaitTheirOwnDelayAndFireAgainAfterTheirObjectWasHidden()
+	{
+		Level(1, 0);
+		GameRun.GameState = GameRun.GAMESTATE.GameRun;
+		GameObject delayed = Inactive("Shot"), hidden = Inactive("Shot");
+		Transform[] pools = Pools(delayed, hidden);
+		GameObject enemy = Inactive("Enemy");
+		Flower03 first = Gun<Flower03>(enemy, delayed), second = Gun<Flower03>(enemy, delayed);
+		first.type = second.type = 0;
+		first.Delay = 1;
+		second.Delay = 2;
+		first.intervalTime = second.intervalTime = 100;
+		Flower09 other = Gun<Flower09>(enemy, hidden);
+		other.intervalTime = 1;
+		enemy.SetActive(true);
+		Do("wait 0.5");
+		Assert.Equal(0, Shots(pools[0]));
+		Assert.Equal(1, Shots(pools[1]));
+		other.gameObject.SetActive(false);
+		other.gameObject.SetActive(true);
+		Do("wait 0.8");
+		Assert.Equal(1, Shots(pools[0]));
+		Assert.Equal(2, Shots(pools[1]));
+		Do("wait 1");
+		Assert.Equal(2, Shots(pools[0]));
+	}
+
+	[Fact]
+	public void ThePlayersGunsFireAtTheirLevelsRateAndNoFasterAfterBeingSwitchedOffAndOn()
+	{
+		Level(1, 0);
+		GameRun.GameState = GameRun.GAMESTATE.GameRun;
+		PC pc = PCManager.Instance.curPc;
+		pc.pcLevel = 3;
+		pc.fireRates = new[] { 9f, 9f, 0.5f, 9f, 9f };
+		GameObject[] shots = { Inactive("Shot1"), Inactive("Shot3"), Inactive("Shot8"), Inactive("Shot9") };
+		Transform[] pools = Pools(shots);
+		GameObject plane = Inactive("Plane");
+		FlowerAttribute[] guns = { Gun<PCFlower01>(plane, shots[0]), Gun<PCFlower03>(plane, shots[1]),
+			Gun<PCFlower08>(plane, shots[2]), Gun<PCFlower09>(plane, shots[3]) };
+		foreach (FlowerAttribute gun in guns) gun.intervalTime = 0.5f;
+		((PCFlower08)guns[2]).bulletPos1 = new Transform[0];
+		plane.SetActive(true);
+		Do("wait 1.9");
+		Assert.Equal(new[] { 4, 4, 4, 4 }, pools.Select(Shots));
+		foreach (FlowerAttribute gun in guns) gun.enabled = false;
+		foreach (FlowerAttribute gun in guns) gun.enabled = true;
+		Do("wait 1.9");
+		Assert.Equal(new[] { 8, 8, 8, 8 }, pools.Select(Shots));
+	}
+
+	[Fact]
+	public void AChangeOfFireTypeSwitchesTheOldTypesGunsOff()
+	{
+		Level(1, 0);
+		var plane = new GameObject("Plane");
+		PlaneCtrl ctrl = plane.AddComponent<PlaneCtrl>();
+		ctrl.fireType = new FireType[3];
+		for (int type = 0; type < 3; type++)
+		{
+			ctrl.fireType[type] = new FireType();
+			foreach (var level in typeof(FireType).GetFields()) level.SetValue(ctrl.fireType[type], new GameObject[0]);
+			ctrl.fireType[type].fire01 = new[] { Inactive("Gun" + type) };
+		}
+		PCManager.Instance.pcCtrl = ctrl;
+		PCManager.Instance.fireLevel = 0;
+		PCManager.Instance.pcState = PCManager.PCSTATE.initShoot;
+		PCManager.Instance.enabled = true;
+		Do("wait 0.1");
+		Assert.True(ctrl.fireType[0].fire01[0].activeSelf);
+		PCManager.Instance.SetType(1);
+		Do("wait 0.1");
+		Assert.False(ctrl.fireType[0].fire01[0].activeSelf);
+		Assert.True(ctrl.fireType[1].fire01[0].activeSelf);
+	}
+
+	[Fact]
+	public void EnemyBulletsOfEveryKindGoBackToThePoolWhenTheirTimeRunsOut()
+	{
+		PCManager.Instance.enabled = false;
+		GameRun.GameState = GameRun.GAMESTATE.GameRun;
+		BulletAttribute[] bullets = { new GameObject("Shot").AddComponent<Bullet_ChangeSpeed>(),
+			new GameObject("Shot").AddComponent<Bullet_Curve>(), new GameObject("Shot").AddComponent<Bullet_Rotate>() };
+		foreach (BulletAttribute bullet in bullets) bullet.destroyTime = 1;
+		Assert.Equal(3, UIManager.ScreenBulletNum);
+		Do("wait 1.5");
+		Assert.All(bullets, bullet => Assert.False(bullet.gameObject.activeSelf));
+		Assert.Equal(0, UIManager.ScreenBulletNum);
+	}
+
+	[Fact]
+	public void ADeadBossKeepsItsEmittersOff()
+	{
+		Level(1, 0);
+		var obj = new GameObject("BOSS11");
+		obj.AddComponent<Animation>();
+		Boss11 boss = obj.AddComponent<Boss11>();
+		boss.mat = new[] { new Material(), new Material(), new Material() };
+		boss.myRender = new MeshRenderer[0];
+		boss.lightObj = new GameObject("Light");
+		boss.reward = new GameObject[0];
+		boss.rewardNum = new int[0];
+		boss.explosionPos = new Transform[0];
+		boss.flower = Enumerable.Range(0, 5).Select(i => new GameObject("Flower" + i).AddComponent<FlowerAttribute>()).ToArray();
+		boss.boss = new GameObject("BOSS11_06").AddComponent<BoxCollision>();
+		boss.boss.enabled = false;
+		boss.boss.maxBlood = 100;
+		Do("wait 0.1");
+		obj.SendMessage("MyDead", "BOSS11_06");
+		GameRun.GameState = GameRun.GAMESTATE.GameRun;
+		Do("wait 0.5");
+		Assert.All(boss.flower.Skip(1), flower => Assert.False(flower.enabled));
 	}
 }
