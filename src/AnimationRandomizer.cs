@@ -65,8 +65,7 @@ public class AnimationRandomizer : MonoBehaviour
 	
 	IEnumerator aniCallbck(string clipName, System.Action callback)
 	{
-		float a_initDelayTime = animation[clipName].length;
-		yield return new WaitForSeconds(a_initDelayTime);
+		yield return new WaitForSeconds(animation[clipName].length);
 		if (callback != null){
 			callback();
 		}
@@ -80,12 +79,12 @@ public class AnimationRandomizer : MonoBehaviour
 			animation.Play(clipName);
 			// The wait is a whole number of loops: with the defaults 3 to 6, inclusive because of
 			// the +1.
-			float randomNum = Random.Range(minRangeNum, maxRangeNum+1) * animation[clipName].length;
-			nextTime = Time.time + randomNum;
+			float wait = Random.Range(minRangeNum, maxRangeNum+1) * animation[clipName].length;
+			nextTime = Time.time + wait;
 		}else{
-			int randomNum = Random.Range(minRangeNum, maxRangeNum+1);
+			int wait = Random.Range(minRangeNum, maxRangeNum+1);
 			// With no loop clip the wait is 3 to 6 seconds instead.
-			nextTime = Time.time + randomNum;
+			nextTime = Time.time + wait;
 		}
 	}
 }

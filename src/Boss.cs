@@ -44,7 +44,7 @@ public class Boss : Enemy
 	public Vector3 Perspective(Vector3 targetPos)
 	{
 		Ray ray = new Ray(UIManager.Instance.gameCameraTrans.position, targetPos - UIManager.Instance.gameCameraTrans.position);
-		float a = Vector3.Angle(ray.direction, Vector3.down);
-		return ray.GetPoint(UIManager.h / Mathf.Cos(a / 180 * Mathf.PI));
+		float angleFromDown = Vector3.Angle(ray.direction, Vector3.down);
+		return ray.GetPoint(UIManager.h / Mathf.Cos(angleFromDown / 180 * Mathf.PI));
 	}
 }

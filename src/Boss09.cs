@@ -36,7 +36,7 @@ public class Boss09 : Boss {
 					SetState("move1");
 				}
 				break;
-			// Arms parts 0 and 1 for one frame only, then moves on to shoot1.
+			// Arms parts 0 and 1 and moves on to shoot1 in the same frame.
 			case "move1":
 				flower[0].enabled = true;
 				flower[1].enabled=true;

@@ -17,7 +17,7 @@ public class BoxCollision : Enemy
 	protected int enemyNum;
 	
 	/// <summary>
-	/// Hard difficulty (value 2) scales health by 1.5, e.g. 200 becomes 300.
+	/// Normal difficulty (value 2) scales health by 1.5, e.g. 200 becomes 300.
 	/// </summary>
 	void Start ()
 	{

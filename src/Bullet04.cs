@@ -14,7 +14,7 @@ public class Bullet04 : BulletAttribute {
     /// 结束拐弯时间
     /// </summary>
     public float time2;
-    private bool target = false;
+    private bool isHoming = false;
     void Start()
     {
         Init();
@@ -37,13 +37,13 @@ public class Bullet04 : BulletAttribute {
                     // time2 is smaller than time1.
                     if (t > time2)
                     {
-                        target = false;
+                        isHoming = false;
                     }
                     else if (t > time1)
                     {
-                        target = true;
+                        isHoming = true;
                     }
-                    if (target && PCManager.Instance.pcObj)
+                    if (isHoming && PCManager.Instance.pcObj)
                     {
                         Quaternion angle = Quaternion.LookRotation(PCManager.Instance.pcObj.position - thisTrans.position);
                         // Only the Y angle is kept, so the bullet stays on the horizontal plane;

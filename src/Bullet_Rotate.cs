@@ -55,9 +55,8 @@ public class Bullet_Rotate : BulletAttribute
         {
             thisTrans.Translate(Vector3.forward * 6 * Time.deltaTime, Space.World);
             thisTrans.Translate(Vector3.forward * Time.deltaTime * speed);
-            Quaternion temp = Quaternion.Euler(0, angle, 0);
             // Eases toward the target yaw at a rate of rotateSpeed per second instead of snapping.
-            thisTrans.rotation = Quaternion.Lerp(thisTrans.rotation, temp, Time.deltaTime * rotateSpeed);
+            thisTrans.rotation = Quaternion.Lerp(thisTrans.rotation, Quaternion.Euler(0, angle, 0), Time.deltaTime * rotateSpeed);
         }
 	}
 

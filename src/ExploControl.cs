@@ -42,8 +42,8 @@ public class ExploControl : MonoBehaviour {
 		Destroy (gameObject, lifetime + 0.5f);
 	}
 	
-	IEnumerator InstantiateDelayed(ExplosionPart go) {
-		yield return new WaitForSeconds(go.delay);
-		Instantiate(go.gameObject, transform.position + (Vector3.up * go.yOffset) + (Vector3.forward * go.zOffset) + (Vector3.right * go.xOffset), Quaternion.identity);
+	IEnumerator InstantiateDelayed(ExplosionPart part) {
+		yield return new WaitForSeconds(part.delay);
+		Instantiate(part.gameObject, transform.position + (Vector3.up * part.yOffset) + (Vector3.forward * part.zOffset) + (Vector3.right * part.xOffset), Quaternion.identity);
 	}
 }

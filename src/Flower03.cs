@@ -10,7 +10,7 @@ public class Flower03 : FlowerAttribute
     /// </summary>
     public float Delay;
     /// <summary>
-    /// Per instance, so one emitter enabling or firing leaves the others' delays alone.
+    /// Wait before the next cycle: Delay after an enable, 0 once a cycle has started.
     /// </summary>
     private float DelayX;
     public float EachTime;
@@ -50,24 +50,24 @@ public class Flower03 : FlowerAttribute
             {
                 if (enabled && IsInScreen() && ObjectBuffer.IsShootBullet())
                 {
-                    GameObject temp = ObjectBuffer.InstantiateObject(bullet, tra.position, Quaternion.Euler(0, tra.eulerAngles.y, 0));
+                    GameObject shot = ObjectBuffer.InstantiateObject(bullet, tra.position, Quaternion.Euler(0, tra.eulerAngles.y, 0));
 					// type picks the component given stopPos: 1 PCBullet02, 2 Bullet03, 3
 					// PCBullet04, 4 PCBullet05; any other value sets none.
 					if(type==1)
 					{
-						temp.GetComponent<PCBullet02>().stopPos=tra;
+						shot.GetComponent<PCBullet02>().stopPos=tra;
 					}
 					else if(type==2)
 					{
-						temp.GetComponent<Bullet03>().stopPos=tra;
+						shot.GetComponent<Bullet03>().stopPos=tra;
 					}
 					else if(type==3)
 					{
-						temp.GetComponent<PCBullet04>().stopPos=tra;
+						shot.GetComponent<PCBullet04>().stopPos=tra;
 					}
 					else if(type==4)
 					{
-						temp.GetComponent<PCBullet05>().stopPos=tra;
+						shot.GetComponent<PCBullet05>().stopPos=tra;
 					}
                 }
                 // EachTime spaces out shots between points and is waited even when a shot was

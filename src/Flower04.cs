@@ -9,11 +9,10 @@ public class Flower04 : FlowerAttribute {
 	// Use this for initialization
 	void Start () {
         Init();
-        // Emit points are rebuilt from parent's children, replacing the inspector array; this
-        // local num hides the inherited volley count.
-        int num = parent.childCount;
-        bulletPos = new Transform[num];
-        for (int i = 0; i < num; i++)
+        // Emit points are rebuilt from parent's children, replacing the inspector array.
+        int pointCount = parent.childCount;
+        bulletPos = new Transform[pointCount];
+        for (int i = 0; i < pointCount; i++)
         {
             bulletPos[i] = parent.GetChild(i);
         }
@@ -38,10 +37,10 @@ public class Flower04 : FlowerAttribute {
         }
         if (Control.IsTest)
         {
-            Transform temp = Control.Instance.transform.FindChild("PC");
-            if (temp != null)
+            Transform testPc = Control.Instance.transform.FindChild("PC");
+            if (testPc != null)
             {
-                angle = Quaternion.LookRotation(temp.position - CountTarget(parent));
+                angle = Quaternion.LookRotation(testPc.position - CountTarget(parent));
             }
         }
         // Turning the parent carries every child emit point, keeping the pattern's shape aimed at

@@ -38,7 +38,7 @@ public class Flower06 : FlowerAttribute
         {
             if (invert)
             {
-                // The step grows by i*5 each volley, so with num 3 the angles are -15, -10, 0: not
+                // The step grows by i*5 each volley, so with num 3 the offsets are +15, +10, 0: not
                 // symmetric.
                 angle -= i * 5;
             }

@@ -7,7 +7,7 @@ public class Flower09 : FlowerAttribute
 {
     public float Delay;
     /// <summary>
-    /// Per instance, as in Flower03.
+    /// Wait before the next cycle: Delay after an enable, 0 once a cycle has started.
     /// </summary>
     private float DelayX;
 	// Use this for initialization

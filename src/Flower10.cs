@@ -49,10 +49,10 @@ public class Flower10 : FlowerAttribute
                     // target.
                     if (Control.IsTest)
                     {
-                        Transform temp = Control.Instance.transform.FindChild("PC");
-                        if (temp != null)
+                        Transform testPc = Control.Instance.transform.FindChild("PC");
+                        if (testPc != null)
                         {
-                            angle = Quaternion.LookRotation(temp.position - pos);
+                            angle = Quaternion.LookRotation(testPc.position - pos);
                         }
                     }
                     ObjectBuffer.InstantiateObject(bullet, pos, angle);

@@ -32,18 +32,16 @@ public class FlowerAttribute : MonoBehaviour {
     public float numTime;
     public GameObject effects;
 
-    /// <summary>
-    /// isShoot starts true, so an emitter fires its first cycle on the first Update.
-    /// </summary>
     public static bool isStartEnable = true;
     protected Transform thisTrans;
     protected GameObject thisObj;
+    // isShoot starts true, so an emitter fires its first cycle on the first Update.
     protected bool isShoot=true;
 
     protected GameObject curBullet;
     //目标判定点到屏幕射线碰撞点
     private Ray ray;
-    private float a;
+    private float angleFromDown;
     /// <summary>
     /// 初始化
     /// </summary>
@@ -77,10 +75,10 @@ public class FlowerAttribute : MonoBehaviour {
     {
         Camera cam = UIManager.Instance != null ? UIManager.Instance.gameCamera : Camera.main;
         ray = new Ray(cam.transform.position, tra.position - cam.transform.position);
-        a = Vector3.Angle(ray.direction, -Vector3.up);
+        angleFromDown = Vector3.Angle(ray.direction, -Vector3.up);
         // Length from the camera to the plane h below it along the ray: h divided by the cosine of
         // the angle from straight down. For h 10 at 60 degrees, 20 units.
-        return ray.GetPoint(UIManager.h / Mathf.Cos(a / 180.0f * Mathf.PI));
+        return ray.GetPoint(UIManager.h / Mathf.Cos(angleFromDown / 180.0f * Mathf.PI));
     }
 
     /// <summary>
