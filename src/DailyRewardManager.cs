@@ -96,9 +96,9 @@ public class DailyRewardManager : MonoBehaviour
 			}else if(dayItems.id.Equals("diamond")){
 				UIManager.AddDiamond(dayItems.num);
 			}else if(dayItems.id.Equals("bomb")){
-				UIManager.skillNum[0] += dayItems.num;
+				UIManager.skillNum[(int)ItemManager.SkillID.Bomb] += dayItems.num;
 			}else if(dayItems.id.Equals("shield")){
-				UIManager.skillNum[1] += dayItems.num;
+				UIManager.skillNum[(int)ItemManager.SkillID.Shield] += dayItems.num;
 			}else if(dayItems.id.StartsWith("plane")){
 				// Example: item id "plane3" gives plane index 3.
 				int a_planeId = Convert.ToInt32(dayItems.id.Replace("plane",string.Empty));

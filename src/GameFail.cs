@@ -293,14 +293,14 @@ public class GameFail : IgnoreTimeScale
             UIManager.EndlessTime = (int)(Time.time - UIManager.GameRunStartTime);
             for (int i = 0; i < 4; i++)
             {
-                int num;
+                int carried;
                 // For example, ranks {90,60,30,10} with time 50 become {90,60,50,30}; the 10 drops
                 // out.
                 if (UIManager.EndlessTime > UIManager.EndlessRank[i])
                 {
-                    num = UIManager.EndlessRank[i];
+                    carried = UIManager.EndlessRank[i];
                     UIManager.EndlessRank[i] = UIManager.EndlessTime;
-                    UIManager.EndlessTime = num;
+                    UIManager.EndlessTime = carried;
                 }
             }
             UIManager.Instance.SaveData();
@@ -361,7 +361,7 @@ public class GameFail : IgnoreTimeScale
             {
                 UIManager.Instance.BossDead();
             }
-            UIManager.ChangeAchievement(3);
+            UIManager.ChangeAchievement(Achievement_Type.ResurgenceTimes);
             PCManager.Instance.Skill();
             PCManager.Instance.DestroyBullet();
             PCManager.life = PCManager.Instance.LifeCount;
@@ -392,21 +392,19 @@ public class GameFail : IgnoreTimeScale
             {
                 UIManager.Instance.BossDead();
             }
-            UIManager.ChangeAchievement(3);
+            UIManager.ChangeAchievement(Achievement_Type.ResurgenceTimes);
             PCManager.Instance.Skill();
             PCManager.Instance.DestroyBullet();
             PCManager.life = PCManager.Instance.LifeCount;
-            UIManager.skillNum[0]++;
-            // Adds 3 charges to skill 1 when it is empty, otherwise 2.
-            if (UIManager.skillNum[1] == 0)
+            UIManager.skillNum[(int)ItemManager.SkillID.Bomb]++;
+            // Adds 3 shield charges when there are none, otherwise 2.
+            if (UIManager.skillNum[(int)ItemManager.SkillID.Shield] == 0)
             {
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredInt value2 = UIManager.skillNum[1];
-                UIManager.skillNum[1] = (int)value2 + 3;
+                UIManager.skillNum[(int)ItemManager.SkillID.Shield] += 3;
             }
             else
             {
-                CodeStage.AntiCheat.ObscuredTypes.ObscuredInt value3 = UIManager.skillNum[1];
-                UIManager.skillNum[1] = (int)value3 + 2;
+                UIManager.skillNum[(int)ItemManager.SkillID.Shield] += 2;
             }
             UIManager.Instance.SaveData();
             PCManager.Instance.isSuperRebirth = true;

@@ -221,7 +221,7 @@ public class GameRun : MonoBehaviour {
 
 	void Start () {
 		//切换为了剧情模式，初始化talk相关数据
-		if (UIManager.curGameMode == 1)
+		if (UIManager.curGameMode == (int)UIManager.GameMode.GameMode1)
 		{
 			isInTalk = true; 
 		}
@@ -231,7 +231,7 @@ public class GameRun : MonoBehaviour {
 		UIManager.ResourceChanged += OnResourceChanged;
 
 		//初始化游戏状态
-		if (UIManager.curGameMode == 1)
+		if (UIManager.curGameMode == (int)UIManager.GameMode.GameMode1)
 		{
 			gameState = GAMESTATE.GameSplash;
 		}
@@ -378,7 +378,7 @@ public class GameRun : MonoBehaviour {
 			}
 		}
 		// The tutorial grants one free item so the highlighted button can be pressed.
-		UIManager.skillNum[0]++;
+		UIManager.skillNum[(int)ItemManager.SkillID.Bomb]++;
 		Teach2Obj.SetActive(true);
 	}
 	
@@ -418,7 +418,7 @@ public class GameRun : MonoBehaviour {
 				TeachMaskBoxs[i].enabled = false;
 			}
 		}
-		UIManager.skillNum[1]++;
+		UIManager.skillNum[(int)ItemManager.SkillID.Shield]++;
 		Teach3Obj.SetActive(true);
 	}
 	
@@ -436,14 +436,13 @@ public class GameRun : MonoBehaviour {
 		GameCenter.Instance.SendPageTypeLog(1,"游戏中","超级大礼包",string.Empty);
 		teach4Obj.SetActive(true);
 		teach4Anchor.transform.position = position;
-		Vector3 tempV = new Vector3();
-		tempV = teach4Anchor.transform.localPosition;
+		Vector3 anchorPos = teach4Anchor.transform.localPosition;
 		// Place the four black sprites 450 units above and below and 290 units left and right of
 		// the anchor, leaving only the offered button uncovered.
-		blackSprite[0].transform.localPosition = new Vector3(tempV.x,tempV.y+400+50,0);
-		blackSprite[1].transform.localPosition = new Vector3(tempV.x,tempV.y-400-50,0);
-		blackSprite[2].transform.localPosition = new Vector3(tempV.x-240-50,0,0);
-		blackSprite[3].transform.localPosition = new Vector3(tempV.x+240+50,0,0);
+		blackSprite[0].transform.localPosition = new Vector3(anchorPos.x,anchorPos.y+400+50,0);
+		blackSprite[1].transform.localPosition = new Vector3(anchorPos.x,anchorPos.y-400-50,0);
+		blackSprite[2].transform.localPosition = new Vector3(anchorPos.x-240-50,0,0);
+		blackSprite[3].transform.localPosition = new Vector3(anchorPos.x+240+50,0,0);
 
 		UIManager.IsTeach = true;
 		Time.timeScale = 0f;
@@ -605,8 +604,8 @@ public class GameRun : MonoBehaviour {
 			// skillTipType picks the reward: 4 is the full pack, 2 is lives only, 0 and 1 add 5 of
 			// that item and use one right away.
 			if(skillTipType == 4){
-				UIManager.skillNum[0] += 10;
-				UIManager.skillNum[1] += 10;
+				UIManager.skillNum[(int)ItemManager.SkillID.Bomb] += 10;
+				UIManager.skillNum[(int)ItemManager.SkillID.Shield] += 10;
 				PCManager.Instance.addLifeProp(5);
 				ChangeSkillNum();
 			}
@@ -667,9 +666,9 @@ public class GameRun : MonoBehaviour {
 					return;
 				}
 				
-				if (UIManager.skillNum [0] > 0) {
+				if (UIManager.skillNum [(int)ItemManager.SkillID.Bomb] > 0) {
 					SoundManager.mInstance.PlaySound (SoundManager.mInstance.useBombAudio, 1f, false);
-					UIManager.skillNum [0]--;//爆炸的道具数量
+					UIManager.skillNum [(int)ItemManager.SkillID.Bomb]--;//爆炸的道具数量
 					UIManager.BombUseNumber++;//爆炸使用的次数
 					PCManager.Instance.Skill ();
 					PCManager.Instance.DestroyBullet();
@@ -718,13 +717,13 @@ public class GameRun : MonoBehaviour {
 					OverTeach3();
 				}
 				
-				if (UIManager.skillNum [1] > 0) {
+				if (UIManager.skillNum [(int)ItemManager.SkillID.Shield] > 0) {
 					// The count and the saved data only change when the shield is actually
 					// created.
 					if (PCManager.Instance.InsShield ()) {
 						SoundManager.mInstance.PlaySound (SoundManager.mInstance.useShieldAudio, 1f, false);
 						IsShield = true;
-						UIManager.skillNum [1]--;
+						UIManager.skillNum [(int)ItemManager.SkillID.Shield]--;
 						UIManager.ShieldUseNumber++;
 						ChangeSkillNum ();
 						UIManager.Instance.SaveData();
@@ -801,24 +800,24 @@ public class GameRun : MonoBehaviour {
 		// ones become gold.
 		for(i=0;i<ObjectBufferTrans.childCount;i++)
 		{
-			child = ObjectBufferTrans.GetChild(i);
-			if(child.CompareTag("NPC_Bullet"))
+			bulletGroup = ObjectBufferTrans.GetChild(i);
+			if(bulletGroup.CompareTag("NPC_Bullet"))
 			{
-				for(j=0;j<child.childCount;j++)
+				for(j=0;j<bulletGroup.childCount;j++)
 				{
-					child2 = child.GetChild(j);
-					if(child2.gameObject.activeSelf)
+					pooledBullet = bulletGroup.GetChild(j);
+					if(pooledBullet.gameObject.activeSelf)
 					{
-						ObjectBuffer.InstantiateObject(GoldObj,child2.position,Quaternion.identity);
-						ObjectBuffer.DestroyBufferObject(child2.gameObject);
+						ObjectBuffer.InstantiateObject(GoldObj,pooledBullet.position,Quaternion.identity);
+						ObjectBuffer.DestroyBufferObject(pooledBullet.gameObject);
 					}
 				}
 			}
 		}
 	}
 	
-	private Transform child;
-	private Transform child2;
+	private Transform bulletGroup;
+	private Transform pooledBullet;
 	private int i;
 	private int j;
 	
@@ -829,7 +828,7 @@ public class GameRun : MonoBehaviour {
 		if(!UIManager.isGameRunUIShack){
 			// The rest position is captured only when no shake is running, so the end of the shake
 			// returns here and not to an offset position.
-			TempV3 = transform.localPosition;
+			shakeRestPos = transform.localPosition;
 			StartCoroutine(CameraOffseting());
 			UIManager.isGameRunUIShack = true;
 		}
@@ -838,7 +837,7 @@ public class GameRun : MonoBehaviour {
 		}
 	}
 	
-	private Vector3 TempV3;
+	private Vector3 shakeRestPos;
 	private int iUIShackTime;
 	public IEnumerator CameraOffseting()
 	{
@@ -848,7 +847,7 @@ public class GameRun : MonoBehaviour {
 		while(iUIShackTime<10){
 			// Random.Range with int arguments excludes the upper bound, so offsets run from -5 to
 			// 4.
-			TweenPosition.Begin(gameObject,0.02f,new Vector3(TempV3.x+UnityEngine.Random.Range(-5,5),TempV3.y+UnityEngine.Random.Range(-5,5),TempV3.z));
+			TweenPosition.Begin(gameObject,0.02f,new Vector3(shakeRestPos.x+UnityEngine.Random.Range(-5,5),shakeRestPos.y+UnityEngine.Random.Range(-5,5),shakeRestPos.z));
 			yield return new WaitForSeconds(0.02f);
 			iUIShackTime++;
 		}
@@ -857,7 +856,7 @@ public class GameRun : MonoBehaviour {
 	
 	public IEnumerator SetCameraRecover(float time){
 		yield return new WaitForSeconds(0.1f);
-		TweenPosition.Begin(gameObject,0.1f,TempV3);
+		TweenPosition.Begin(gameObject,0.1f,shakeRestPos);
 		yield return new WaitForSeconds(0.1f);
 		UIManager.isGameRunUIShack = false;
 	}
@@ -865,7 +864,7 @@ public class GameRun : MonoBehaviour {
 	//boss出现的动画
 	public IEnumerator ShowBossWarning(){
 		// Story mode marks a talk at once so Escape cannot pause during the warning.
-		if (UIManager.curGameMode == 1)
+		if (UIManager.curGameMode == (int)UIManager.GameMode.GameMode1)
 		{
 			isInTalk = true;
 		}
@@ -880,7 +879,7 @@ public class GameRun : MonoBehaviour {
 		//boss出场前显示对话
 		yield return new WaitForSeconds(2);
 
-		if (UIManager.curGameMode == 1)
+		if (UIManager.curGameMode == (int)UIManager.GameMode.GameMode1)
 		{
 			// Boss dialogues sit 9 entries after the level dialogues in TalkManager.talkLevel.
 			ShowTalk(UIManager.curLevelID + 9, true);   
@@ -908,14 +907,14 @@ public class GameRun : MonoBehaviour {
 			float maxBlood = 0;
 			// The bar is the combined health of every Boss and BoxCollision part under the boss
 			// object.
-			Boss[] boss = bossObj.GetComponentsInChildren<Boss>();
-			foreach (var b in boss)
+			Boss[] bossParts = bossObj.GetComponentsInChildren<Boss>();
+			foreach (var b in bossParts)
 			{
 				blood += b.curBlood;
 				maxBlood += b.maxBlood;
 			}
-			BoxCollision[] bl = bossObj.GetComponentsInChildren<BoxCollision>();
-			foreach (var b in bl)
+			BoxCollision[] boxParts = bossObj.GetComponentsInChildren<BoxCollision>();
+			foreach (var b in boxParts)
 			{
 				blood += b.curBlood;
 				maxBlood += b.maxBlood;

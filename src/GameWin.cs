@@ -340,9 +340,9 @@ public class GameWin : IgnoreTimeScale {
                 curScoreTime = 0;
 
                 //计算分数增幅值
-                int sa = PCManager.Instance.curPc.scoreAdds[PCManager.Instance.curPc.pcLevel - 1];
-                int tsa = UIManager.Instance.scoreAmount - UIManager.Instance.scoreAmount * 100 / (100 + sa);
-                curScoreLabel.text = String.Format("{0}[00ff00](分数加成:{1})[-]", curScore.ToString(), tsa);
+                int scoreAddPercent = PCManager.Instance.curPc.scoreAdds[PCManager.Instance.curPc.pcLevel - 1];
+                int scoreBonus = UIManager.Instance.scoreAmount - UIManager.Instance.scoreAmount * 100 / (100 + scoreAddPercent);
+                curScoreLabel.text = String.Format("{0}[00ff00](分数加成:{1})[-]", curScore.ToString(), scoreBonus);
             }
         }
         if (totleScore != UIManager.score)
@@ -387,9 +387,9 @@ public class GameWin : IgnoreTimeScale {
 				curGoldTime = 0;
 
                 //计算金币增幅值
-                int ga = PCManager.Instance.curPc.goldAdds[PCManager.Instance.curPc.pcLevel - 1];
-                int tga = UIManager.Instance.goldAmount - UIManager.Instance.goldAmount * 100 / (100 + ga);
-                curGoldLabel.text = String.Format("{0}[00ff00](金币加成:{1})[-]", curGold.ToString(), tga);
+                int goldAddPercent = PCManager.Instance.curPc.goldAdds[PCManager.Instance.curPc.pcLevel - 1];
+                int goldBonus = UIManager.Instance.goldAmount - UIManager.Instance.goldAmount * 100 / (100 + goldAddPercent);
+                curGoldLabel.text = String.Format("{0}[00ff00](金币加成:{1})[-]", curGold.ToString(), goldBonus);
 			}
 		}
 		if(totleGold != UIManager.golds)

@@ -19,17 +19,17 @@ public class GeomorphicCycle : MonoBehaviour {
 
 	public float currentLength = 0;
 
-	private Transform gameObj;
+	private Transform segment;
 
 	void TriggerEnter(){
 		if(cycle1Index < cycle1.Length){
 			// The length is added before placing, so each segment sits at the running total:
 			// lengths 50 then 40 put segments at z 50 and 90.
 			currentLength += cycle1[cycle1Index].length;
-			gameObj =  Instantiate(cycle1[cycle1Index].obj) as Transform;
-			gameObj.parent = transform;
-			gameObj.localPosition = new Vector3(0, 0, currentLength);
-			gameObj.localScale = Vector3.one;
+			segment =  Instantiate(cycle1[cycle1Index].obj) as Transform;
+			segment.parent = transform;
+			segment.localPosition = new Vector3(0, 0, currentLength);
+			segment.localScale = Vector3.one;
 			++ cycle1Index;
 		}
 		else{
@@ -45,10 +45,10 @@ public class GeomorphicCycle : MonoBehaviour {
 				cycle2Index = Random.Range(0, cycle2.Length);
 				
 				currentLength += cycle2[cycle2Index].length;
-				gameObj =  Instantiate(cycle2[cycle2Index].obj) as Transform;
-				gameObj.parent = transform;
-				gameObj.localPosition = new Vector3(0, 0, currentLength);
-				gameObj.localScale = Vector3.one;
+				segment =  Instantiate(cycle2[cycle2Index].obj) as Transform;
+				segment.parent = transform;
+				segment.localPosition = new Vector3(0, 0, currentLength);
+				segment.localScale = Vector3.one;
 
 			}
 		}

@@ -172,9 +172,9 @@ public class GiftManager : MonoBehaviour
 				}else if(tmpItems.id.Equals("diamond")){	
 					UIManager.AddDiamond(tmpItems.num);					
 				}else if(tmpItems.id.Equals("bomb")){					
-					UIManager.skillNum[0] += tmpItems.num;					
+					UIManager.skillNum[(int)ItemManager.SkillID.Bomb] += tmpItems.num;					
 				}else if(tmpItems.id.Equals("shield")){
-					UIManager.skillNum[1] += tmpItems.num;
+					UIManager.skillNum[(int)ItemManager.SkillID.Shield] += tmpItems.num;
 				}else if(tmpItems.id.StartsWith("plane")){
 					int index = Convert.ToInt32(tmpItems.id.Replace("plane",string.Empty));
 					UIManager.planeUnlock[index] = 1;

@@ -157,7 +157,7 @@ public class MainMenu : MonoBehaviour
 		}			
 		else if (curButton == "StartButton")
 		{	
-            UIManager.curGameMode = 1;
+            UIManager.curGameMode = (int)UIManager.GameMode.GameMode1;
 			UIManager.isClickButton = true;
 			StartCoroutine(SetStartButton());
 			for(int i=0;i<anima.Length;i++)

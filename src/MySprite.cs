@@ -50,7 +50,7 @@ public class MySprite : MonoBehaviour {
 			normals[3] = new Vector3(0f, 1f, 0f);
 			Rect uvRect = sprite.inner;
 			// The rect is converted to pixels only to get its aspect ratio for the scale.
-			Rect uvRect1 = NGUIMath.ConvertToPixels(uvRect, renderer.sharedMaterial.mainTexture.width, renderer.sharedMaterial.mainTexture.height, true);
+			Rect pixelRect = NGUIMath.ConvertToPixels(uvRect, renderer.sharedMaterial.mainTexture.width, renderer.sharedMaterial.mainTexture.height, true);
 			// Vertex 2 is the near-left corner, so it takes the UV minimum.
 			uvs[2] = new Vector2(uvRect.x, uvRect.y);
 	        uvs[3] = new Vector2(uvRect.width + uvRect.x, uvRect.y);
@@ -63,7 +63,7 @@ public class MySprite : MonoBehaviour {
 			mMesh.triangles = triangles;
 			// The x scale follows the sprite's width over height, so a 64×32 sprite gives x = 2 ×
 			// 0.9 = 1.8.
-			transform.localScale = new Vector3(uvRect1.width/uvRect1.height * 0.9f, 1, 0.9f);
+			transform.localScale = new Vector3(pixelRect.width/pixelRect.height * 0.9f, 1, 0.9f);
 		}
 	}
 

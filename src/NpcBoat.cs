@@ -26,7 +26,7 @@ public class NpcBoat : MonoBehaviour {
 	protected Transform thisTransform;	
     private bool inScreen;	
 	private Ray ray;
-	private float a;
+	private float angleFromDown;
 	private Quaternion angle;
 	
 	void Start() {	
@@ -149,8 +149,8 @@ public class NpcBoat : MonoBehaviour {
         ray = new Ray(UIManager.Instance.gameCameraTrans.position, targetPos - UIManager.Instance.gameCameraTrans.position);
         // Angle from straight down; dividing UIManager.h by its cosine gives the ray length to
         // that depth, e.g. h 10 at 60 degrees gives 20.
-        a = Vector3.Angle(ray.direction, Vector3.down);
-        return ray.GetPoint(UIManager.h / Mathf.Cos(a / 180 * Mathf.PI));
+        angleFromDown = Vector3.Angle(ray.direction, Vector3.down);
+        return ray.GetPoint(UIManager.h / Mathf.Cos(angleFromDown / 180 * Mathf.PI));
     }
 	
 	private void Move() {

@@ -31,7 +31,7 @@ public class NpcPlane : Enemy
     bool isFlash;
     bool inScreen;
     Ray ray;
-    float a;
+    float angleFromDown;
 
 
     //初始化
@@ -203,10 +203,10 @@ public class NpcPlane : Enemy
     public Vector3 Perspective(Vector3 targetPos)
     {
         ray = new Ray(UIManager.Instance.gameCameraTrans.position, targetPos - UIManager.Instance.gameCameraTrans.position);
-        a = Vector3.Angle(ray.direction, Vector3.down);
+        angleFromDown = Vector3.Angle(ray.direction, Vector3.down);
         // Projects the point along the camera ray to height h below the camera; at an angle of 60°
         // from straight down the distance is h / cos(60°) = 2h.
-        return ray.GetPoint(UIManager.h / Mathf.Cos(a / 180 * Mathf.PI));
+        return ray.GetPoint(UIManager.h / Mathf.Cos(angleFromDown / 180 * Mathf.PI));
     }
 
     private void Flash() {

@@ -244,7 +244,7 @@ public class PCManager : MonoBehaviour
     /// </summary>
     public void AddShield(ObscuredInt shield)
     {
-        UIManager.skillNum[1] += shield;
+        UIManager.skillNum[(int)ItemManager.SkillID.Shield] += shield;
         UIManager.Instance.SaveData();
     }
     private void Update()
@@ -354,7 +354,7 @@ public class PCManager : MonoBehaviour
                             blood = armorAtt;
                         }
                         pcState = PCSTATE.initShoot;
-                        if (GameRun.Instance.start && UIManager.curGameMode == 1)
+                        if (GameRun.Instance.start && UIManager.curGameMode == (int)UIManager.GameMode.GameMode1)
                         {
                             GameRun.Instance.ShowTalk(UIManager.curLevelID, false);
                             GameRun.Instance.start = false;
@@ -378,9 +378,9 @@ public class PCManager : MonoBehaviour
                     // then given at least one shield charge and a free shield.
                     if (IsRebirth && BirthTime > 1)
                     {
-                        if (UIManager.skillNum[1] < 1)
+                        if (UIManager.skillNum[(int)ItemManager.SkillID.Shield] < 1)
                         {
-                            UIManager.skillNum[1] = 1;
+                            UIManager.skillNum[(int)ItemManager.SkillID.Shield] = 1;
                             GameRun.Instance.ChangeSkillNum();
                         }
                         IsRebirth = false;

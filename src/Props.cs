@@ -151,7 +151,7 @@ public class Props : MonoBehaviour {
         switch (type)
         {
             case 0://炸弹
-                UIManager.skillNum[0] += 1;
+                UIManager.skillNum[(int)ItemManager.SkillID.Bomb] += 1;
                 UIManager.Instance.SaveData();
                 break;
             case 1://护盾

@@ -244,7 +244,7 @@ public class SelectPlane : MonoBehaviour
         label_diamond.text = UIManager.diamonds.ToString();
 
 
-        label_mode.text = UIManager.curGameMode == 1 ? "关卡模式" : "无尽模式";
+        label_mode.text = UIManager.curGameMode == (int)UIManager.GameMode.GameMode1 ? "关卡模式" : "无尽模式";
 
         // Sprite names are built from the one-based plane index, so plane 0 uses PC01Name and
         // grade_1.
@@ -583,7 +583,7 @@ public class SelectPlane : MonoBehaviour
                 }
                 break;
             case "Confirm":
-                UIManager.curGameMode = 1;
+                UIManager.curGameMode = (int)UIManager.GameMode.GameMode1;
                 if (UIManager.UIFocus == "selectPlane")
                 {
                     // The game starts only after the plane is owned; a locked plane is bought

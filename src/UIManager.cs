@@ -168,11 +168,11 @@ public class UIManager : MonoBehaviour
             // Type 4 grants both skill 0 and skill 1 plus 5 lives; a shield is spawned only when
             // none was held before the grant.
             if (skillPropType == 4) {
-                if (skillNum[1] < 1) {
+                if (skillNum[(int)ItemManager.SkillID.Shield] < 1) {
                     PCManager.Instance.InsShield();
                 }
-                skillNum[0] += 10;
-                skillNum[1] += 10;
+                skillNum[(int)ItemManager.SkillID.Bomb] += 10;
+                skillNum[(int)ItemManager.SkillID.Shield] += 10;
                 PCManager.Instance.addLifeProp(5);
             }
             else if (skillPropType == 2) {
