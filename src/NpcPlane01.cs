@@ -62,8 +62,8 @@ public class NpcPlane01 : NpcPlane
                         {
                             GunRotate();
                             // Random left or right jitter each frame, with each side at even odds.
-                            int temp = Random.Range(0, 4);
-                            if (temp == 0 || temp == 2)
+                            int roll = Random.Range(0, 4);
+                            if (roll == 0 || roll == 2)
                             {
                                 thisTransform.Translate(Vector3.left * Time.deltaTime * 3, Space.World);
                             }
@@ -136,7 +136,7 @@ public class NpcPlane01 : NpcPlane
     }
 
     float g;
-    bool isPlaneInScreen;
+    bool hasEnteredScreen;
 
     /// <summary>
     /// 飞机掉落
@@ -172,15 +172,15 @@ public class NpcPlane01 : NpcPlane
         float bottomY = 0;
         float rightX = Screen.width;
         float topY = Screen.height;
-        if (!isPlaneInScreen)
+        if (!hasEnteredScreen)
         {
             if (planeScreenPos.x > leftX && planeScreenPos.x < rightX && planeScreenPos.y >
                 bottomY && planeScreenPos.y < topY)
             {
-                isPlaneInScreen = true;
+                hasEnteredScreen = true;
             }
         }
-        if (isPlaneInScreen)
+        if (hasEnteredScreen)
         {
             // The plane is removed only after it has been on screen once and then moved more than
             // 200 px past an edge, so planes that spawn off screen survive.

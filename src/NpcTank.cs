@@ -18,7 +18,7 @@ public class NpcTank : NpcPlane {
 	}
 	
 	/// <summary>
-	/// Call before Start moves the tank; an empty path leaves it still.
+	/// Sets the path points and speed that Move follows each Update; an empty path leaves the tank still.
 	/// </summary>
 	public void InitValue(Vector3[] MovePos, float Speed){
 		movePos=MovePos;

@@ -101,7 +101,7 @@ public class ObjectBuffer : MonoBehaviour {
 	public static float progress;
 
 	//游戏中的物体{valueIndex:索引}
-	static Hashtable hash = new Hashtable();
+	static Hashtable poolIndexByPrefab = new Hashtable();
 	
     void Awake() {
         Instance = this;
@@ -110,7 +110,7 @@ public class ObjectBuffer : MonoBehaviour {
 
 		// A fresh table each time the scene loads, so no prefab keys carry over from an earlier
 		// scene.
-		hash = new Hashtable ();
+		poolIndexByPrefab = new Hashtable ();
 
 		initBufferEnd = false;
 
@@ -163,13 +163,13 @@ public class ObjectBuffer : MonoBehaviour {
 			buffer [i].Init ();
 			buffer[i].objParent.transform.parent = thisTransform;
 			// Hashtable.Add throws if the same prefab appears twice across the lists.
-			hash.Add(buffer[i].prefab, i);
+			poolIndexByPrefab.Add(buffer[i].prefab, i);
 		}
 		// Player pools take indices that continue after the boss pools, as in initBuffer.
 		for (int i = 0; i < pcbufferList.Count; ++i) {
 			pcbufferList[i].Init();
 			pcbufferList[i].objParent.transform.parent = thisTransform;
-			hash.Add(pcbufferList[i].prefab, buffer.Count + i);
+			poolIndexByPrefab.Add(pcbufferList[i].prefab, buffer.Count + i);
 		}
 	}
 	
@@ -182,7 +182,7 @@ public class ObjectBuffer : MonoBehaviour {
 			buffer[i].Init();
 			buffer[i].objParent.transform.parent = thisTransform;
 
-			hash.Add(buffer[i].prefab, i);
+			poolIndexByPrefab.Add(buffer[i].prefab, i);
 			count = i + 1;
 
 			// Progress runs from 0 to 1 over all pools, one pool per frame: 3 boss and 5 player
@@ -197,7 +197,7 @@ public class ObjectBuffer : MonoBehaviour {
 			pcbufferList[i].Init();
 			pcbufferList[i].objParent.transform.parent = thisTransform;
 			// Player pools take indices that continue after the boss pools.
-			hash.Add(pcbufferList[i].prefab, count);
+			poolIndexByPrefab.Add(pcbufferList[i].prefab, count);
 			count++;
 			progress = (float)count / (pcbufferList.Count + buffer.Count);
 			yield return null;
@@ -236,10 +236,10 @@ public class ObjectBuffer : MonoBehaviour {
 		initBufferEnd = false;
 
 		// The boss pools are kept and only re-indexed, while the player pools are built anew.
-		hash.Clear();
+		poolIndexByPrefab.Clear();
 		int count = 0;
 		for (int i =0; i < buffer.Count; ++i) {
-			hash.Add(buffer[i].prefab, i);
+			poolIndexByPrefab.Add(buffer[i].prefab, i);
 			count = i + 1;
 			yield return null;
 		}
@@ -247,7 +247,7 @@ public class ObjectBuffer : MonoBehaviour {
 		for (int i = 0; i < pcbufferList.Count; ++i) {
 			pcbufferList[i].Init();
 			pcbufferList[i].objParent.transform.parent = thisTransform;
-			hash.Add(pcbufferList[i].prefab, count);
+			poolIndexByPrefab.Add(pcbufferList[i].prefab, count);
 			count ++;
 			yield return null;
 		}
@@ -259,16 +259,16 @@ public class ObjectBuffer : MonoBehaviour {
 	/// <summary>
 	/// 实例化物体(修改为获取游戏物体在对象池中的位置)
 	/// </summary>
-	public static GameObject InstantiateObject(GameObject objectIndex, Vector3 pos, Quaternion mRotation){
+	public static GameObject InstantiateObject(GameObject prefab, Vector3 pos, Quaternion mRotation){
 
 		if (IsPreview()) {
-			return InstantiateBulletForPreview(objectIndex, pos, mRotation);
+			return InstantiateBulletForPreview(prefab, pos, mRotation);
 		}
 
 		GameObject mBullet = null;
 		// A prefab not in the table returns null, and callers need to handle that.
-		if(hash.ContainsKey(objectIndex)){
-			int index = (int)hash[objectIndex];
+		if(poolIndexByPrefab.ContainsKey(prefab)){
+			int index = (int)poolIndexByPrefab[prefab];
 			if (index < Instance.buffer.Count) {
 				mBullet = Instance.buffer[index].GetGameObject();
 			}
@@ -280,7 +280,7 @@ public class ObjectBuffer : MonoBehaviour {
 			mBullet.SetActive(true);
 		}
 		else{
-			Debug.LogWarning("...." + objectIndex.name);
+			Debug.LogWarning("...." + prefab.name);
 		}
 
 		return mBullet;
@@ -290,8 +290,6 @@ public class ObjectBuffer : MonoBehaviour {
 	/// 在3D预览页面实例化飞机子弹,箭头闪光(由于对象池中的物体都是没有进入可视范围的物体，所以需要Clone一个物体在3D页面中)
 	/// </summary>
 	static GameObject InstantiateBulletForPreview(GameObject bullet, Vector3 pos, Quaternion rotation){
-
-		Vector3 euler = rotation.eulerAngles;
 
 		GameObject b = Instantiate(bullet) as GameObject;
 		//已经保存缩放倍数了

@@ -73,13 +73,13 @@ public class PCBullet01 : MonoBehaviour {
 	}
     private void rayTest()
     {
-        Vector3 tosPos = UIManager.Instance.gameCameraTrans.position;
-        Vector3 tosDir = thisTrans.position - UIManager.Instance.gameCameraTrans.position;
+        Vector3 origin = UIManager.Instance.gameCameraTrans.position;
+        Vector3 direction = thisTrans.position - UIManager.Instance.gameCameraTrans.position;
         // Casting from the camera through the bullet makes a hit count wherever the enemy looks
         // under it on screen, regardless of height; the cast reaches 230 units, enemy layer only.
-        if (Physics.Raycast(tosPos, tosDir, out hit, 230f, layer))
+        if (Physics.Raycast(origin, direction, out hit, 230f, layer))
         {
-            Debug.DrawRay(tosPos, tosDir, Color.red);
+            Debug.DrawRay(origin, direction, Color.red);
             UIManager.AddCombo();
             // The hit sound plays only below fire level 5.
             if (PCManager.Instance.fireLevel < 5)

@@ -107,8 +107,8 @@ public class PCBullet03 : MonoBehaviour
 			
 			for (int i = 0; i < splitCount; i ++)
 			{
-				float temEuler = minEuler + i * splitAngles;
-				ObjectBuffer.InstantiateObject (bullet, thisTrans.position, Quaternion.Euler (0, thisTrans.eulerAngles.y + temEuler, 0));
+				float yawOffset = minEuler + i * splitAngles;
+				ObjectBuffer.InstantiateObject (bullet, thisTrans.position, Quaternion.Euler (0, thisTrans.eulerAngles.y + yawOffset, 0));
 			}
 			ObjectBuffer.DestroyBufferObject (gameObject);
 		}

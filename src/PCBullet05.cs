@@ -104,9 +104,6 @@ public class PCBullet05 : MonoBehaviour
 			return;
 		}
 
-		Ray cameraToPlayer = new Ray(UIManager.Instance.gameCameraTrans.position,PCManager.Instance.pcObj.position - UIManager.Instance.gameCameraTrans.position  );
-		float angleCameraToPlayer = Vector3.Angle(cameraToPlayer.direction,Vector3.down );
-		Vector3 pos = cameraToPlayer.GetPoint(100.0f/Mathf.Cos(angleCameraToPlayer / 180 * 3.1415926f));
 		
 		if (planeInCameraCount != 0)
 		{

@@ -132,11 +132,11 @@ public class PCBullet_Line : MonoBehaviour
 		lineList.Add(lineObj);
 		for (int i = 1; i < totalLine; i++){
 			GameObject obj = Instantiate(lineObj) as GameObject;
-			Transform objTransform = lineObj.transform;
-			obj.transform.parent = objTransform.parent;
-			obj.transform.localRotation = objTransform.localRotation;
-			obj.transform.localScale = objTransform.localScale;
-			obj.transform.localPosition = objTransform.localPosition + transform.forward*objTransform.localScale.y*i;
+			Transform lineTransform = lineObj.transform;
+			obj.transform.parent = lineTransform.parent;
+			obj.transform.localRotation = lineTransform.localRotation;
+			obj.transform.localScale = lineTransform.localScale;
+			obj.transform.localPosition = lineTransform.localPosition + transform.forward*lineTransform.localScale.y*i;
 			
 			MonoBehaviour[] cList = obj.GetComponents<MonoBehaviour>();
 			foreach(MonoBehaviour c in cList){

@@ -32,7 +32,6 @@ public class PCFlower_Line : MonoBehaviour
 			if (enabled && bulletList[i] == null){
 				GameObject newLineObj = null;
 				if (!ObjectBuffer.IsPreview()){
-					Quaternion rot = Quaternion.Euler(0f, bulletPos[i].eulerAngles.y, 0f);
 					newLineObj = instantiateLine(bulletPos[i]);
 				}
 				else{

@@ -61,7 +61,7 @@ public class PCManager : MonoBehaviour
 
     private bool isInvincibleNew = false;
     private float t = 0;
-    private float b = 0;
+    private float thrashSoundTimer = 0;
 
     private void Awake()
     {
@@ -149,7 +149,7 @@ public class PCManager : MonoBehaviour
                 {
                     FireDown();
                     Vector3 randomPos = getDropRandomPos();
-                    var drop = ObjectBuffer.InstantiateObject(DamagedDrops, randomPos,Quaternion.identity);
+                    ObjectBuffer.InstantiateObject(DamagedDrops, randomPos,Quaternion.identity);
                 }
             }
         }
@@ -295,20 +295,20 @@ public class PCManager : MonoBehaviour
                 }
             }
 
-            // At maximum fire the thrash sound plays about ten times a second, while b counts up
-            // to 0.1 seconds.
+            // At maximum fire the thrash sound plays about ten times a second, while thrashSoundTimer
+            // counts up to 0.1 seconds.
             if (fireLevel == 5)
             {
-                b = b + Time.deltaTime;
-                if (b > 0.1f)
+                thrashSoundTimer = thrashSoundTimer + Time.deltaTime;
+                if (thrashSoundTimer > 0.1f)
                 {
                     SoundManager.mInstance.PlaySound(SoundManager.mInstance.thrashAudio);
-                    b = 0;
+                    thrashSoundTimer = 0;
                 }
             }
-            // Each state runs for one frame and then hands off. The birth state spawns the plane,
-            // the invincible state flies it onto the screen, initShoot rebuilds the guns, and
-            // shoot waits out the rebirth grace period.
+            // birth spawns the plane and initShoot rebuilds the guns, each in one frame; the
+            // invincible state flies the plane onto the screen over many frames, and shoot waits out
+            // the rebirth grace period.
             switch (pcState)
             {
                 case PCSTATE.birth:// 出生飞行器状态
@@ -415,7 +415,7 @@ public class PCManager : MonoBehaviour
                     if (life <= 0)
                     {
                         // On the final death, five damage drops and every FailDrops item scatter
-                        // within 2 to the side and up to 4 ahead.
+                        // by whole units, -2 to 1 to the side and 0 to 3 ahead.
                         for (int i = 0; i < 5; i++)
                         {
                             Vector3 randomPos = new Vector3(pcObj.position.x + Random.Range(-2, 2), pcObj.position.y, pcObj.position.z + Random.Range(0, 4));
@@ -473,18 +473,18 @@ public class PCManager : MonoBehaviour
     private GameObject BaoZouEffect;
 
 
-    private float w = 0;
+    private float rebirthWaitTime = 0;
     /// <summary>
     /// 飞行器重生
     /// </summary>
     void PlaneRebirth()
     {
-        w = w + Time.deltaTime;
+        rebirthWaitTime = rebirthWaitTime + Time.deltaTime;
         // The respawn starts 2.5 seconds after entering rebirthWait.
-        if (w > 2.5)
+        if (rebirthWaitTime > 2.5)
         {
             pcState = PCSTATE.birth;
-            w = 0;
+            rebirthWaitTime = 0;
         }
     }
 
@@ -869,7 +869,7 @@ public class PCManager : MonoBehaviour
     public void Wingman01(int type)
     {
         WingmanTime = 7;
-        wingmanType = 4;
+        wingmanFireLevel = 4;
         // Escorts are made only when none exist. A repeat call restarts the fade-in state and the
         // 7 second timer on the existing pair.
         if (wingmanObj[0] == null)
@@ -897,9 +897,9 @@ public class PCManager : MonoBehaviour
     private float WingmanTime;
     private Material winmanMat;
     /// <summary>
-    /// 僚机类型
+    /// 僚机火力等级
     /// </summary>
-    private int wingmanType = 0;
+    private int wingmanFireLevel = 0;
     private string wingmanState="";
     private float amount;
     /// <summary>
@@ -963,9 +963,9 @@ public class PCManager : MonoBehaviour
             }
             CloseFire(wingmanCtrl[0]);
             // Escorts always fire at level 4 in the player's current fire type.
-            ChangeFireLevel(wingmanCtrl[0], wingmanType, pcList[currentPC].fireType);
+            ChangeFireLevel(wingmanCtrl[0], wingmanFireLevel, pcList[currentPC].fireType);
             CloseFire(wingmanCtrl[1]);
-            ChangeFireLevel(wingmanCtrl[1], wingmanType, pcList[currentPC].fireType);
+            ChangeFireLevel(wingmanCtrl[1], wingmanFireLevel, pcList[currentPC].fireType);
             wingmanState = "wait";
         }
         else if (wingmanState == "wait")

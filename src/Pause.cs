@@ -20,8 +20,8 @@ public class Pause : MonoBehaviour
 	IEnumerator Start () 
 	{
         Instance = this;
-		// Waits one short real-time delay before freezing time. WaitForSeconds would stall if
-		// timeScale were already 0.
+		// Waits 0.01 s of game time before freezing time. WaitForSeconds counts scaled time, so
+		// this wait would never end if timeScale were already 0.
 		yield return new WaitForSeconds(0.01f);
 		UIManager.isClickButton = false;
 		Time.timeScale = 0;

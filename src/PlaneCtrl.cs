@@ -47,21 +47,21 @@ public class PlaneCtrl : MonoBehaviour {
 			return;
 		}
 		if (!UIManager.stopMove && GameRun.GameState == GameRun.GAMESTATE.GameRun) {
-			Ctrl3();
+			MoveToTouch();
 		}
 	}
 
  
 
-private void Ctrl3()
+private void MoveToTouch()
 {
     Vector3 playerPos = UIManager.Instance.gameCamera.WorldToScreenPoint(thisTransform.position);
     if (Input.touchCount > 0)
     {
         if (Input.GetTouch(0).phase == TouchPhase.Began)
         {
-            var mousePos = Input.GetTouch(0).position;
-            offsetPos = new Vector3(mousePos.x, mousePos.y, 0) - playerPos;
+            var touchPoint = Input.GetTouch(0).position;
+            offsetPos = new Vector3(touchPoint.x, touchPoint.y, 0) - playerPos;
             touchPos.x = Input.GetTouch(0).position.x;
             touchPos.y = Input.GetTouch(0).position.y;
         }
@@ -85,10 +85,10 @@ private void Ctrl3()
         }
     }
 
-    Vector2 vcTemp = new Vector2(touchPos.x - offsetPos.x, touchPos.y - offsetPos.y);
+    Vector2 targetScreenPos = new Vector2(touchPos.x - offsetPos.x, touchPos.y - offsetPos.y);
 
-    slope.x = (vcTemp.y - playerPos.y) / Screen.height;//tan
-    slope.z = (vcTemp.x - playerPos.x) / Screen.width;
+    slope.x = (targetScreenPos.y - playerPos.y) / Screen.height;//tan
+    slope.z = (targetScreenPos.x - playerPos.x) / Screen.width;
 
     if(UIManager.GameQuality == 0)
         thisTransform.position += new Vector3(slope.z, 0, slope.x) * Time.deltaTime * 400f;

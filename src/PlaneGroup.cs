@@ -10,7 +10,8 @@ public class PlaneGroup : MonoBehaviour
 
 	void Awake()
 	{
-		// Added right after the formation is instantiated, while every spawn point is still a child.
+		// NpcCreate adds this component right after instantiating the formation, while every
+		// spawn point is still a child.
 		planeNum = GetComponentsInChildren<CreatePlane>().Length;
 	}
 

@@ -143,8 +143,7 @@ public class Props : MonoBehaviour {
 
     /// <summary>
     /// Pick-up (RandomPropsTrans): applies the prop's effect by type, shows its text and returns it
-    /// to the pool. Types 2, 3, 11 and the coins 6/10 follow from this class; which coin is gold,
-    /// the amounts and types 0, 1, 4, 5 are chosen here.
+    /// to the pool.
     /// </summary>
     public void DestroyThis()
     {
@@ -182,20 +181,20 @@ public class Props : MonoBehaviour {
                 SVUIManager.Instance.OpenDialogByName("GiftDialogProp").GetComponent<GiftDialogProp>().SetUp(1, ResumeIfSuccess, ResumeGame);
                 break;
         }
-        ScreenPos();
+        ShowTextEffect();
         // A pooled prop comes back still, not already pulled to the player.
         startMove = false;
         ObjectBuffer.DestroyBufferObject(gameObject);
     }
 
-    void ScreenPos()
+    void ShowTextEffect()
     {
         if (type == 6 || type == 10)
         {
             return;
         }
-        Vector3 thisPos = UIManager.Instance.gameCamera.WorldToScreenPoint(thisTransform.position);
-        Vector3 testPos = UIManager.Instance.uiCamera.ScreenToWorldPoint(thisPos);
+        Vector3 screenPos = UIManager.Instance.gameCamera.WorldToScreenPoint(thisTransform.position);
+        Vector3 uiPos = UIManager.Instance.uiCamera.ScreenToWorldPoint(screenPos);
         if (type == 2 && PCManager.Instance.fireLevel == 5 && PCManager.canFireMaxEffect == true)
         {
             PCManager.canFireMaxEffect = false;
@@ -217,7 +216,7 @@ public class Props : MonoBehaviour {
         else if(textEffect[0] != null)
         {
             effect = Instantiate(textEffect[0]) as Transform;
-            effect.position = new Vector3(testPos.x, testPos.y, 0);
+            effect.position = new Vector3(uiPos.x, uiPos.y, 0);
             effect.parent = UIManager.Instance.texEffectsParent;
         }
     }

@@ -53,15 +53,15 @@ public class ScoreRay : MonoBehaviour {
 
 				Vector3 targetPos = new Vector3(thisTransform.position.x + x, thisTransform.position.y, thisTransform.position.z + z);
 				Vector3 start = UIManager.Instance.gameCameraTrans.position;
-				Vector3 distance = targetPos - UIManager.Instance.gameCameraTrans.position;
+				Vector3 direction = targetPos - UIManager.Instance.gameCameraTrans.position;
 				// Casts from the game camera toward each grid point, up to 230 units, and scores
 				// on the first player hit.
-				if(Physics.Raycast(start, distance, out hit, 230, layer)){
+				if(Physics.Raycast(start, direction, out hit, 230, layer)){
 					SoundManager.mInstance.PlaySound(SoundManager.mInstance.scoreAudio, 1.0f, false);
-					Vector3 targetWorldPos = UIManager.Instance.gameCamera.WorldToScreenPoint(thisTransform.position);
+					Vector3 targetScreenPos = UIManager.Instance.gameCamera.WorldToScreenPoint(thisTransform.position);
 					// Converts the world position to screen space and then into the UI camera, so
 					// the text effect appears over the hit.
-					Vector3 targetUIPos = UIManager.Instance.uiCamera.ScreenToWorldPoint(targetWorldPos);
+					Vector3 targetUIPos = UIManager.Instance.uiCamera.ScreenToWorldPoint(targetScreenPos);
 					
 					Instantiate(Effect, gameObject.transform.position + new Vector3(0, 1, 0), Quaternion.Euler(new Vector3(270, 0, 0)));
 					
