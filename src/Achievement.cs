@@ -49,7 +49,7 @@ public class Achievement : MonoBehaviour
                 group[page].itemTP[i].from = new Vector3(-450f, -i * 100 + 200, 0f);
                 group[page].itemTP[i].to = new Vector3(0f, -i * 100 + 200, 0f);
                 group[page].itemTP[i].Reset();
-                (group[page].itemTP[i] as UITweener).enabled = true;
+                group[page].itemTP[i].enabled = true;
             }
             return;
         }
@@ -58,7 +58,7 @@ public class Achievement : MonoBehaviour
             group[page].itemTP[j].from = new Vector3(0f, -j * 100 + 200, 0f);
             group[page].itemTP[j].to = new Vector3(450f, -j * 100 + 200, 0f);
             group[page].itemTP[j].Reset();
-            (group[page].itemTP[j] as UITweener).enabled = true;
+            group[page].itemTP[j].enabled = true;
         }
     }
 

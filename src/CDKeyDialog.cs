@@ -14,15 +14,15 @@ public class CDKeyDialog : MonoBehaviour
 
     public void OKButton()
     {
-        string text = input.text;
+        string code = input.text;
         // An empty code only shows a prompt and leaves the dialog open; the code is not sent.
-        if (text.Equals(string.Empty))
+        if (code.Equals(string.Empty))
         {
             UIManager.SetMessage("请输入兑换码！");
             return;
         }
-        // Closes first, then hands the text to GameCenter.
+        // Closes first, then hands the code to GameCenter.
         SVUIManager.Instance.CloseDialog(gameObject, false);
-        GameCenter.Instance.ExchangeCDKey(text);
+        GameCenter.Instance.ExchangeCDKey(code);
     }
 }

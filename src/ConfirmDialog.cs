@@ -38,9 +38,9 @@ public class ConfirmDialog : MonoBehaviour
     }
 
     /// <summary>
-    /// action2 is optional; when it is null, cancelling only closes the dialog.
+    /// onCancel is optional; when it is null, cancelling only closes the dialog.
     /// </summary>
-    public void Setup(string title, string message, string okString, Action action1, Action action2 = null)
+    public void Setup(string title, string message, string okString, Action onConfirm, Action onCancel = null)
     {
         // Each label is optional, so layouts without a title or OK label still work.
         if (titleLabel != null)
@@ -55,8 +55,8 @@ public class ConfirmDialog : MonoBehaviour
         {
             messageLabel.text = message;
         }
-        confimAction = action1;
-        cancelAction = action2;
+        confimAction = onConfirm;
+        cancelAction = onCancel;
     }
 
     public void ButtonMessage(string buttonName)

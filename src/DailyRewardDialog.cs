@@ -42,7 +42,7 @@ public class DailyRewardDialog : MonoBehaviour
 				if(i + 1 == dayIndex)
 				{
 					// dayIndex is 1-based; today's day label is shown in red.
-					dayLabel[i].color = new Color(1.0f, 0.0f, 0.0f);
+					dayLabel[i].color = Color.red;
 				}
 			}
 			// The seventh slot keeps its own background.

@@ -18,9 +18,9 @@ public class DailyRewardGetDialog : MonoBehaviour
 
 	}
 
-	public void SetUp(DailyRewardDialog obj, int dayIndex)
+	public void SetUp(DailyRewardDialog rewardDialog, int dayIndex)
 	{
-		dailyRewardDialog = obj;
+		dailyRewardDialog = rewardDialog;
 		for (int i = 0; i < rewardObj.Length; i++)
 		{
 			// Only the reward object for today is shown; dayIndex is 1-based.

@@ -36,16 +36,15 @@ public class DailyRewardManager : MonoBehaviour
 	
 	public static void OpenDailyRewardDialog()
 	{
-		GetDayOfDailyReward1();
-        if (GetDayOfDailyReward1() != 0)
+        if (GetDayOfDailyReward() != 0)
         {
             // The dialog opens only when a reward can be claimed today.
             GameObject gameObj = SVUIManager.Instance.OpenDialogByName("DailyRewardDialog", string.Empty);
-            gameObj.GetComponent<DailyRewardDialog>().SetUp(GetDayOfDailyReward1());
+            gameObj.GetComponent<DailyRewardDialog>().SetUp(GetDayOfDailyReward());
         }
 	}
 
-	public static int GetDayOfDailyReward1()
+	public static int GetDayOfDailyReward()
 	{
 		DateTime a_lastDate;
 		// When parsing fails the last date is DateTime.MinValue, which reads as many days ago.
@@ -53,7 +52,7 @@ public class DailyRewardManager : MonoBehaviour
 
 		DateTime a_curDate = DateTime.Now;
 
-		// Already claimed on this calendar span, so nothing to claim.
+		// Less than a full day since the last claim, so nothing to claim.
 		if (DateDiff(a_lastDate, a_curDate) == 0)
 		{
 			return 0;
@@ -79,13 +78,13 @@ public class DailyRewardManager : MonoBehaviour
         TimeSpan ts2 = new TimeSpan(DateTime2.Ticks);
         TimeSpan ts = ts1.Subtract(ts2).Duration();
 
-        return Convert.ToInt32(ts.Days.ToString());
+        return ts.Days;
     }
 	
 	public static void GetDailyReward()
 	{
 		// Returns 0 when nothing can be claimed, which makes the index below -1 and throws.
-		int a_curDayIndex = GetDayOfDailyReward1();
+		int a_curDayIndex = GetDayOfDailyReward();
 		
 		for(int i = 0; i < dailyReward[a_curDayIndex - 1].reward.Count; i++)
 		{
@@ -136,12 +135,11 @@ public class DailyRewardManager : MonoBehaviour
 		GameObject gameObj = SVUIManager.Instance.OpenDialogByName("DailyRewardGetDialog", string.Empty);
 		// The get dialog reads the day before the counter increases, so it shows the reward just
 		// granted.
-		gameObj.GetComponent<DailyRewardGetDialog>().SetUp(DailyRewardDialog.Instance, GetDayOfDailyReward1());
+		gameObj.GetComponent<DailyRewardGetDialog>().SetUp(DailyRewardDialog.Instance, GetDayOfDailyReward());
 		dailyRewardDayNum++;
-		DateTime a_curDate = DateTime.Now;
 		// Saving now as the last date makes the claim check return 0 until at least a full day has
 		// passed.
-		dailyRewardPreDayString = a_curDate.ToString();
+		dailyRewardPreDayString = DateTime.Now.ToString();
 		UIManager.Instance.SaveData();
 	}
 }

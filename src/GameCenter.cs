@@ -76,7 +76,7 @@ public class GameCenter : MonoBehaviour
     /// <param name="str"></param>
     void initCallback(string str)
     {
-        // Every step writes through GamePlayer.Instance, so GamePlayer must have run Awake before
+        // The first three steps write through GamePlayer.Instance, so GamePlayer must have run Awake before
         // the SDK calls back.
         GetNickName();
         GetChannelId();
@@ -227,7 +227,7 @@ public class GameCenter : MonoBehaviour
             string[] datas = ((string)data).Split(',');
             foreach (string dt in datas)
             {
-                addInventory(dt, "GiveUserReward_Add");
+                addInventory(dt, R.GiveUserReward_Add);
             }
         }
     }
@@ -273,10 +273,10 @@ public class GameCenter : MonoBehaviour
 
                 // Takes the number after "gift" as an index into GiftManager.gifts and grants
                 // every reward in that pack.
-                int lev = System.Convert.ToInt32(curId.Replace("gift", string.Empty));
-                for (int i = 0; i < GiftManager.gifts[lev].reward.Count; ++i)
+                int giftIndex = System.Convert.ToInt32(curId.Replace("gift", string.Empty));
+                for (int i = 0; i < GiftManager.gifts[giftIndex].reward.Count; ++i)
                 {
-                    Items item = GiftManager.gifts[lev].reward[i];
+                    Items item = GiftManager.gifts[giftIndex].reward[i];
                     if (item.id.Equals("gold"))
                     {
                         UIManager.AddGold(item.num);

@@ -70,12 +70,12 @@ public class GameDataManager : MonoBehaviour
 		{
 			XMLNode node = nodeList[i] as XMLNode;
 			
-			Items items = new Items();
-			items.itemId = System.Convert.ToInt32(node.GetValue("itemId>0>_text"));
-			items.name = node.GetValue("name>0>_text");
-			items.id  = node.GetValue("id>0>_text");
+			Items item = new Items();
+			item.itemId = System.Convert.ToInt32(node.GetValue("itemId>0>_text"));
+			item.name = node.GetValue("name>0>_text");
+			item.id  = node.GetValue("id>0>_text");
 			
-			ItemManager.items.Add(items);
+			ItemManager.items.Add(item);
 		}
 	}
 	

@@ -14,7 +14,7 @@ public class Gift : MonoBehaviour {
 	
 	int m,s;
 	string ml, sl;
-	int coins, coins1;
+	int coins, nextCoins;
 	
 	// Use this for initialization
 	void Start () {
@@ -68,13 +68,13 @@ public class Gift : MonoBehaviour {
 			
 			if(UIManager.getGiftIndex == 3)
 			{
-				coins1 = UIManager.getGiftCoins[0] + UIManager.getGiftCoins[1] + UIManager.getGiftCoins[2];
-				UIManager.SetMessage ("恭喜获得" +coins+ "金币,下次可以获得"+ coins1+ "金币");
+				nextCoins = UIManager.getGiftCoins[0] + UIManager.getGiftCoins[1] + UIManager.getGiftCoins[2];
+				UIManager.SetMessage ("恭喜获得" +coins+ "金币,下次可以获得"+ nextCoins+ "金币");
 			}
 			else
 			{
-				coins1 = UIManager.getGiftCoins[UIManager.getGiftIndex];
-				UIManager.SetMessage ("恭喜获得" +coins+ "金币,下次可以获得"+ coins1+ "金币");
+				nextCoins = UIManager.getGiftCoins[UIManager.getGiftIndex];
+				UIManager.SetMessage ("恭喜获得" +coins+ "金币,下次可以获得"+ nextCoins+ "金币");
 			}
 		}
 		else
@@ -103,8 +103,8 @@ public class Gift : MonoBehaviour {
 			UIManager.getGiftCoins[1] = UIManager.getGiftCoins[2];
 			UIManager.getGiftCoins[2] = coins;
 			
-			coins1 = UIManager.getGiftCoins[0] + UIManager.getGiftCoins[1] + UIManager.getGiftCoins[2];
-			UIManager.SetMessage ("恭喜获得" +coins+ "金币,下次可以获得"+ coins1+ "金币");
+			nextCoins = UIManager.getGiftCoins[0] + UIManager.getGiftCoins[1] + UIManager.getGiftCoins[2];
+			UIManager.SetMessage ("恭喜获得" +coins+ "金币,下次可以获得"+ nextCoins+ "金币");
 		}
 		Init();
 	}

@@ -32,13 +32,13 @@ public class GiftDialog : MonoBehaviour {
 			Time.timeScale = 0.0f;
 	}
 	
-	public GameObject SetUp(Gifts gift,Action action1,Action action2)
+	public GameObject SetUp(Gifts gift,Action onConfirm,Action onCancel)
 	{				
 		if(chooseSprite != null)
 			chooseSprite.gameObject.SetActive(gift.showChooseSprite.Equals("true"));
 		
-		confirmAction = action1;
-		cancelAction = action2;
+		confirmAction = onConfirm;
+		cancelAction = onCancel;
 		
 		if(giftNameSprite != null){
 			giftNameSprite.spriteName = gift.nameSprite;

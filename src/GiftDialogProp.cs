@@ -18,11 +18,11 @@ public class GiftDialogProp : MonoBehaviour {
 			Time.timeScale = 0.0f;
 	}
 	
-	public GameObject SetUp(int index,Action<bool> action1,Action action2)
+	public GameObject SetUp(int index,Action<bool> onConfirm,Action onCancel)
 	{						
 		giftIndex = index;
-		confirmAction = action1;
-		cancelAction = action2;	
+		confirmAction = onConfirm;
+		cancelAction = onCancel;	
 		
 		for(int i=0;i<gift1Obj.Length;i++)
 			gift1Obj[i].SetActive(i == index);			

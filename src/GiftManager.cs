@@ -66,10 +66,8 @@ public class GiftManager : MonoBehaviour
 		this.payCallback =  callback;
 		Gifts gift = gifts[giftIndex];
 		
-		Action action1 = this.BuyGift;
-		
 		giftDialog = SVUIManager.Instance.OpenDialogByName("GiftDialogNormal", string.Empty);
-		giftDialog = giftDialog.GetComponent<GiftDialog>().SetUp(gift, action1, callback2);
+		giftDialog = giftDialog.GetComponent<GiftDialog>().SetUp(gift, this.BuyGift, callback2);
 		GameCenter.Instance.SendPageTypeLog(1,SVUIManager.Instance.curOpenDialog,gift.name,string.Empty);
 		
 		return giftDialog;
@@ -82,10 +80,8 @@ public class GiftManager : MonoBehaviour
 		this.payCallback =  callback;
 		Gifts gift = gifts[giftIndex];
 		
-		Action action1 = this.BuyGift;
-		
 		giftDialog = SVUIManager.Instance.OpenDialogByName("GiftDialogSmall", string.Empty);
-		giftDialog = giftDialog.GetComponent<GiftDialog>().SetUp(gift, action1, callback2);
+		giftDialog = giftDialog.GetComponent<GiftDialog>().SetUp(gift, this.BuyGift, callback2);
 		GameCenter.Instance.SendPageTypeLog(1, page == 8 ? "商城顶部" : SVUIManager.Instance.curOpenDialog,gift.name,string.Empty);
 		
 		return giftDialog;

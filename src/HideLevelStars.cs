@@ -29,8 +29,8 @@ public class HideLevelStars : MonoBehaviour {
             Stars[i].SetActive(false);
         }
         // The GameObject must be named with its integer level index, or Parse throws.
-        int n = int.Parse(gameObject.name);
-		starNum = UIManager.LevelStars[n];
+        int levelIndex = int.Parse(gameObject.name);
+		starNum = UIManager.LevelStars[levelIndex];
 		// The stored star count must not exceed Stars.Length.
 		for (int i = 0; i < starNum; i ++)
 		{

@@ -19,10 +19,10 @@ public class KV_MessagePanel : MonoBehaviour {
 		// Reads the shared message text each time the panel is shown.
 		MessageLable.text = UIManager.MessageString;
 		gameObject.SetActive(true);
-		StartCoroutine(SetActive());
+		StartCoroutine(HideAfterDelay());
 	}
 
-	IEnumerator SetActive()
+	IEnumerator HideAfterDelay()
 	{
 	    thisTweenAlpha.Reset();
 		thisTweenAlpha.enabled = true;
