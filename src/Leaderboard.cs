@@ -24,7 +24,7 @@ public class Leaderboard : MonoBehaviour {
 	public UILabel scoreLabel;
     public UISprite[] iconSprite;
 
-    GameObject LeaderboardChange;
+    GameObject changeDialog;
 
 	// Use this for initialization
 	void Start () {
@@ -34,7 +34,7 @@ public class Leaderboard : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // While the change popup is open, Escape is left to that popup.
-        if (Input.GetKeyUp(KeyCode.Escape) && LeaderboardChange == null)
+        if (Input.GetKeyUp(KeyCode.Escape) && changeDialog == null)
 		{			
 			ButtonMessage("Return");
 		}
@@ -121,8 +121,8 @@ public class Leaderboard : MonoBehaviour {
 			highScore = LT.Zdk.ZMiniJSON.Json.Serialize(d);
             UIManager.Instance.SaveData();
 
-            LeaderboardChange = SVUIManager.Instance.OpenDialogByName("LeaderboardChange");
-            LeaderboardChange.GetComponent<LeaderboardChange>().Setup(myLeaderboardIndex, currentLeaderboard);
+            changeDialog = SVUIManager.Instance.OpenDialogByName("LeaderboardChange");
+            changeDialog.GetComponent<LeaderboardChange>().Setup(myLeaderboardIndex, currentLeaderboard);
 		}
 
 	}

@@ -123,8 +123,8 @@ public class LevelUpPlane : MonoBehaviour
 
     private void Start()
     {
-        this.dragPlane.PressHandler += new Action<bool>(this.OnPressPlane);
-        this.dragPlane.DragHandler += new Action<Vector2>(this.OnDragPlane);
+        this.dragPlane.PressHandler += this.OnPressPlane;
+        this.dragPlane.DragHandler += this.OnDragPlane;
         this.loadPanel.SetActive(false);
         this.isLoading = false;
     }
@@ -139,8 +139,8 @@ public class LevelUpPlane : MonoBehaviour
 
     private void OnDestroy()
     {
-        this.dragPlane.PressHandler -= new Action<bool>(this.OnPressPlane);
-        this.dragPlane.DragHandler -= new Action<Vector2>(this.OnDragPlane);
+        this.dragPlane.PressHandler -= this.OnPressPlane;
+        this.dragPlane.DragHandler -= this.OnDragPlane;
         if (UIManager.IsTeach)
         {
             UIManager.IsTeach = false;
@@ -255,30 +255,26 @@ public class LevelUpPlane : MonoBehaviour
         this.label_nextGoldAdd.text = string.Format("{0}% [00ff00]/[-] {1}%", this.curPc.nextGoldAdd, this.curPc.goldAddFull);
         this.sprite_nextScoreAdd.fillAmount = (float)this.curPc.nextScoreAdd / (float)this.curPc.scoreMax;
         this.label_nextScoreAdd.text = string.Format("{0}% [00ff00]/[-] {1}%", this.curPc.nextScoreAdd, this.curPc.scoreAddFull);
-        Action<int> action = delegate(int showIndex)
+        Action<int> showCostIcon = delegate(int showIndex)
         {
             for (int i = 0; i < this.upSprites.Length; i++)
             {
                 this.upSprites[i].gameObject.SetActive(i == showIndex);
             }
         };
-        string text;
         switch (this.currency.type)
         {
             case "gold":
-                text = ((this.currency.value != 0f) ? this.currency.value.ToString() : "免费");
-                this.label_levelupCost.text = text;
-                action(0);
+                this.label_levelupCost.text = ((this.currency.value != 0f) ? this.currency.value.ToString() : "免费");
+                showCostIcon(0);
                 break;
             case "diamond":
-                text = ((this.currency.value != 0f) ? this.currency.value.ToString() : "免费");
-                this.label_levelupCost.text = text;
-                action(1);
+                this.label_levelupCost.text = ((this.currency.value != 0f) ? this.currency.value.ToString() : "免费");
+                showCostIcon(1);
                 break;
             case "rmb":
-                text = ((this.currency.value != 0f) ? string.Format("{0}元", this.currency.value) : "免费");
-                this.label_levelupCost.text = text;
-                action(2);
+                this.label_levelupCost.text = ((this.currency.value != 0f) ? string.Format("{0}元", this.currency.value) : "免费");
+                showCostIcon(2);
                 break;
         }
 
@@ -304,7 +300,7 @@ public class LevelUpPlane : MonoBehaviour
 
     private void finalizeBuyPanel()
     {
-        Action<int> action = delegate(int showIndex)
+        Action<int> showBuyIcon = delegate(int showIndex)
         {
             for (int i = 0; i < this.sprite_buyIcons.Length; i++)
             {
@@ -317,17 +313,17 @@ public class LevelUpPlane : MonoBehaviour
             if (type == "gold")
             {
                 this.label_buyAmount.text = this.curPc.buyCost.value.ToString();
-                action(0);
+                showBuyIcon(0);
             }
             else if (type == "diamond")
             {
                 this.label_buyAmount.text = this.curPc.buyCost.value.ToString();
-                action(1);
+                showBuyIcon(1);
             }
             else if (type == "rmb")
             {
                 this.label_buyAmount.text = string.Format("{0}元", this.curPc.buyCost.value);
-                action(2);
+                showBuyIcon(2);
             }
         }
     }
@@ -345,8 +341,7 @@ public class LevelUpPlane : MonoBehaviour
             }
             else
             {
-                int giftIdByPlaneId = this.selectPlane.GetGiftIdByPlaneId(this.curPlane);
-                GiftManager.Instance.OpenGiftDialog(giftIdByPlaneId, 3, delegate (bool success)
+                GiftManager.Instance.OpenGiftDialog(this.selectPlane.GetGiftIdByPlaneId(this.curPlane), 3, delegate (bool success)
                 {
                     if (success)
                     {
@@ -541,8 +536,7 @@ public class LevelUpPlane : MonoBehaviour
                 }
                 else
                 {
-                    int giftIdByPlaneId = this.selectPlane.GetGiftIdByPlaneId(this.curPlane);
-                    GiftManager.Instance.OpenGiftDialog(giftIdByPlaneId, 3, delegate (bool success)
+                    GiftManager.Instance.OpenGiftDialog(this.selectPlane.GetGiftIdByPlaneId(this.curPlane), 3, delegate (bool success)
                     {
                         if (success)
                         {

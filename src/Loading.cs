@@ -42,10 +42,10 @@ public class Loading : MonoBehaviour
 
     private IEnumerator Start()
     {
-        base.StartCoroutine(this.animation.Play("idle01", false, new Action(delegate()
+        base.StartCoroutine(this.animation.Play("idle01", false, delegate()
         {
             Debug.Log("onComplete");
-        })));
+        }));
         NGUITools.SetActive(this.startObj, false);
         NGUITools.SetActive(this.backObj, false);
         UIManager.UIFocus = string.Empty;
@@ -87,9 +87,9 @@ public class Loading : MonoBehaviour
                     if (UIManager.curLevelID + 1 > 9)
                     {
                         UnityEngine.Object.Destroy(base.gameObject);
-                        Transform transform = GameObject.FindGameObjectWithTag("uiAnimaCameraTag").transform;
-                        transform.position = new Vector3(-342.4666f, -303.0403f, -1037.841f);
-                        transform.rotation = Quaternion.Euler(334.1082f, 9.640488f, 4.180994f);
+                        Transform cameraTransform = GameObject.FindGameObjectWithTag("uiAnimaCameraTag").transform;
+                        cameraTransform.position = new Vector3(-342.4666f, -303.0403f, -1037.841f);
+                        cameraTransform.rotation = Quaternion.Euler(334.1082f, 9.640488f, 4.180994f);
                         SVUIManager.Instance.OpenDialogByName("MainMenu", string.Empty);
                     }
                     else

@@ -24,7 +24,7 @@ public class MainMenu : MonoBehaviour
     public static MainMenu Instance;
 
     /// <summary>
-    /// Only declared and initialised here, so any reads or writes of it happen outside this class.
+    /// Set by GameCenter.LoginQHSuccess after a 360 login.
     /// </summary>
     public static bool is360Login = false;
 	// Use this for initialization
@@ -36,7 +36,7 @@ public class MainMenu : MonoBehaviour
             loginBtn360.SetActive(false);
         }
 
-        // The second argument of PlayMusic is true for the main menu theme.
+        // The main menu theme loops.
         SoundManager.mInstance.PlayMusic(SoundManager.mInstance.mainMenuMusic, true);
 		RenderSettings.ambientLight = new Color(0.64f,0.64f,0.64f,1.0f); 
 		for(int i=0;i<anima.Length;i++)
@@ -272,8 +272,8 @@ public class MainMenu : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Five rounds spaced 0.2 s apart, each spawning one of each of the first two effect prefabs at
-	/// a random local offset. GlassBroken needs at least 2 entries.
+	/// Five rounds 0.4 s apart: each spawns GlassBroken[0], then 0.2 s later GlassBroken[1], at a
+	/// random position near the origin, parented to this menu. GlassBroken needs at least 2 entries.
 	/// </summary>
 	IEnumerator StartGlassBroken()
 	{
@@ -281,10 +281,10 @@ public class MainMenu : MonoBehaviour
 		while(i < 5)
 		{
 			yield return new WaitForSeconds(0.2f);
-			GameObject tempEffects = (GameObject)Instantiate(GlassBroken[0], new Vector3(Random.Range( -0.4f, 0.4f), Random.Range( -0.9f, 0.9f), 0), Quaternion.identity) as GameObject;				
+			GameObject tempEffects = (GameObject)Instantiate(GlassBroken[0], new Vector3(Random.Range( -0.4f, 0.4f), Random.Range( -0.9f, 0.9f), 0), Quaternion.identity);				
 			tempEffects.transform.parent = gameObject.transform;
 			yield return new WaitForSeconds(0.2f);
-			GameObject tempEffects2 = (GameObject)Instantiate(GlassBroken[1], new Vector3(Random.Range( -0.4f, 0.4f), Random.Range( -0.3f, 0.3f), 0), Quaternion.identity) as GameObject;				
+			GameObject tempEffects2 = (GameObject)Instantiate(GlassBroken[1], new Vector3(Random.Range( -0.4f, 0.4f), Random.Range( -0.3f, 0.3f), 0), Quaternion.identity);				
 			tempEffects2.transform.parent = gameObject.transform;	
 			i++;
 		}
