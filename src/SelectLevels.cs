@@ -71,8 +71,8 @@ public class SelectLevels : MonoBehaviour
 	};
 	public Transform[] ArrowTFs;
 	
-	private float t;
-	private float p;
+	private float arrowTime;
+	private float arrowOffset;
 	private int Hour;
 	private int Min;
 	private int Sec;
@@ -82,8 +82,8 @@ public class SelectLevels : MonoBehaviour
 
 
 		
-		// Once levelUnlock[8] is set (the endless entry), achievement 1 is granted every time this
-		// screen opens.
+		// Once levelUnlock[8] is set (the endless entry), achievement 1 is claimed each time this
+		// screen opens; ChangeAchievement pays it out only the first time.
 		if ((int)UIManager.levelUnlock[8] == 1) {
 			UIManager.ChangeAchievement(1);
 		}
@@ -256,13 +256,13 @@ public class SelectLevels : MonoBehaviour
 	
 	private void ChangeLevelDes() 
 	{
-		// t grows by 40 units per second and p bounces between 0 and 25, so the arrows slide back
-		// and forth about once every 1.25 s.
-		t += Time.deltaTime * 40;
-		p = Mathf.PingPong(t, 25);
+		// arrowTime grows by 40 units per second and arrowOffset bounces between 0 and 25, so the
+		// arrows slide back and forth about once every 1.25 s.
+		arrowTime += Time.deltaTime * 40;
+		arrowOffset = Mathf.PingPong(arrowTime, 25);
 		
-		int indexEx = UIManager.curLevelID;
-		if(indexEx == 8)
+		int levelId = UIManager.curLevelID;
+		if(levelId == 8)
 		{	
 			LevelNameLabel.text = "无尽排名";
 			MissionLabelObj.SetActive(true);
@@ -270,7 +270,7 @@ public class SelectLevels : MonoBehaviour
 			for(int i = 0;i < 4;i++)
 			{
 				// EndlessRank holds seconds. For example, 3725 shows as 01:02:05. Values of 216000
-				// (60 hours) or more cannot fit two-digit hours, so they show 59:59:59.
+				// (60 hours) or more are capped and show 59:59:59.
 				if(UIManager.EndlessRank[i] < 216000)
 				{
 					Hour = UIManager.EndlessRank[i] / 3600;
@@ -304,7 +304,7 @@ public class SelectLevels : MonoBehaviour
 				
 			}
 		}
-		else if(indexEx > 8)
+		else if(levelId > 8)
 		{
 			for(int i = 0;i < 4;i++)
 			{
@@ -322,11 +322,11 @@ public class SelectLevels : MonoBehaviour
 			{
 				// The table is read as [mission, level]: rows are the four missions and columns
 				// are levels 0 to 7.
-				LevelMissionLable[i].text = LevelMissionString[i,indexEx];
+				LevelMissionLable[i].text = LevelMissionString[i,levelId];
 				MissionDotsSprite[i].gameObject.SetActive(true);
 				// LevelMissionList is indexed the other way round, as [level, mission]. A 0 there
 				// means the mission is not done.
-				if(UIManager.LevelMissionList[indexEx,i] == 0) {
+				if(UIManager.LevelMissionList[levelId,i] == 0) {
 					MissionDotsSprite[i].spriteName = "blackPoint";
 				}
 				else
@@ -334,23 +334,23 @@ public class SelectLevels : MonoBehaviour
 			}
 		}
 		
-		if(indexEx == 0)
+		if(levelId == 0)
 		{
 			ArrowTFs[0].gameObject.SetActive(false);
 			ArrowTFs[0].localPosition = new Vector3(0,0,0);
-			ArrowTFs[1].localPosition = new Vector3(p,0,0);
+			ArrowTFs[1].localPosition = new Vector3(arrowOffset,0,0);
 		}
-		else if(indexEx == 9)
+		else if(levelId == 9)
 		{
 			ArrowTFs[1].gameObject.SetActive(false);
 			ArrowTFs[1].localPosition = new Vector3(0,0,0);
-			ArrowTFs[0].localPosition = new Vector3(-p,0,0);
+			ArrowTFs[0].localPosition = new Vector3(-arrowOffset,0,0);
 		}
 		else{
 			ArrowTFs[0].gameObject.SetActive(true);
-			ArrowTFs[0].localPosition = new Vector3(-p,0,0);
+			ArrowTFs[0].localPosition = new Vector3(-arrowOffset,0,0);
 			ArrowTFs[1].gameObject.SetActive(true);
-			ArrowTFs[1].localPosition = new Vector3(p,0,0);
+			ArrowTFs[1].localPosition = new Vector3(arrowOffset,0,0);
 		}
 	}
 	

@@ -221,9 +221,9 @@ public class SelectPlane : MonoBehaviour
             else
             {
                 // After a win or loss the upgrade panel switches to the best-ranked plane from
-                // randomPlane, which favours locked ones; otherwise it keeps the current
+                // bestRankedPlane, which favours locked ones; otherwise it keeps the current
                 // selection.
-                curPlane = (UIManager.IsGameWin || UIManager.isGameFail) ? randomPlane() : curPlane;
+                curPlane = (UIManager.IsGameWin || UIManager.isGameFail) ? bestRankedPlane() : curPlane;
                 levelUpPlane.Show(curPlane);
             }
 
@@ -432,10 +432,10 @@ public class SelectPlane : MonoBehaviour
         arrowTweens[1].Reset();
     }
 
-    private int randomPlane()
+    private int bestRankedPlane()
     {
-        var curPlane = 0;
-        int planeLevel = 0;
+        var bestPlane = 0;
+        int bestScore = 0;
 
 	    for (var i = 0; i < PCManager.Instance.pcList.Count; i++)
 	    {
@@ -444,14 +444,14 @@ public class SelectPlane : MonoBehaviour
 	        // any locked plane outranks every unlocked one; for example an unlocked level 5 plane
 	        // scores 6 while a locked level 1 plane scores 101. On a tie the lower index is kept
 	        // because the test is strictly greater.
-	        var tempLevel = (int)UIManager.planeUnlock[i] == 1 ? 1 + pc.pcLevel : 100 + pc.pcLevel;
-	        if (tempLevel > planeLevel)
+	        var score = (int)UIManager.planeUnlock[i] == 1 ? 1 + pc.pcLevel : 100 + pc.pcLevel;
+	        if (score > bestScore)
 	        {
-	            planeLevel = tempLevel;
-	            curPlane = i;
+	            bestScore = score;
+	            bestPlane = i;
 	        }
 	    }
-	    return curPlane;
+	    return bestPlane;
     }
 
     private List<int> getLockedPlaneList()
@@ -480,13 +480,13 @@ public class SelectPlane : MonoBehaviour
     public int GetGiftIdByPlaneId(int id)
     {
         var list = new List<int>();
-        foreach (var gifts in GiftManager.gifts)
+        foreach (var gift in GiftManager.gifts)
         {
-            foreach (var it in gifts.reward)
+            foreach (var item in gift.reward)
             {
-                if (it.id.Equals(string.Format("plane{0}",id)))
+                if (item.id.Equals(string.Format("plane{0}",id)))
                 {
-                    list.Add(gifts.id);
+                    list.Add(gift.id);
                 }
             }
         }

@@ -260,9 +260,9 @@ public class UIManager : MonoBehaviour
 		// Set by a win; only one object tagged NpcCreat is destroyed per set, then the flag
 		// clears.
 		if(CanDestroy) {
-			GameObject Enemy = GameObject.FindGameObjectWithTag("NpcCreat");
-			if(Enemy != null) {
-				Destroy(Enemy);
+			GameObject npcCreator = GameObject.FindGameObjectWithTag("NpcCreat");
+			if(npcCreator != null) {
+				Destroy(npcCreator);
 			}
 			CanDestroy = false;
 		}
@@ -348,10 +348,10 @@ public class UIManager : MonoBehaviour
 	public static void AddGoldTemp(ObscuredInt gold) {//没有UI界面
 		
 		try {
-			int scoreAdd = PCManager.Instance.curPc.goldAdds[PCManager.Instance.curPc.pcLevel-1];
+			int goldAdd = PCManager.Instance.curPc.goldAdds[PCManager.Instance.curPc.pcLevel-1];
 			// Same percentage rule as scoring: goldAdds 50 turns 10 gold into (150*10)/100 = 15,
 			// with integer division truncating before it is added to the float.
-			goldsTemp += (100 + scoreAdd) * (int)gold / 100;
+			goldsTemp += (100 + goldAdd) * (int)gold / 100;
 		} catch(Exception e) {
 			Debug.Log("Plane Log --> " + e.Message);
 			goldsTemp +=	(int)gold;
@@ -550,7 +550,7 @@ public class UIManager : MonoBehaviour
 		FacilityValue =  PlayerPrefs.GetInt("FacilityValue", 1);
 		// Saved as the plane index with -1 meaning none, so the stored value plus one makes 0 mean
 		// no selection.
-		LastSelectPlanePlusOne = (int)PlayerPrefs.GetInt("LastSelectPlane", -1) + 1;
+		LastSelectPlanePlusOne = PlayerPrefs.GetInt("LastSelectPlane", -1) + 1;
 		
 		intFirstInstall = PlayerPrefs.GetInt("FirstInstall", 1);
 		IntTeach = PlayerPrefs.GetInt("IntTeach", 0);
@@ -560,7 +560,7 @@ public class UIManager : MonoBehaviour
 		Mode2Teach = PlayerPrefs.GetInt("Mode2Teach", 0);
 		golds = PlayerPrefs.GetInt("golds", 0);
 		diamonds = PlayerPrefs.GetInt("diamonds", 0);
-		score = (int)PlayerPrefs.GetInt("score", 0);
+		score = PlayerPrefs.GetInt("score", 0);
 		hitEnemyNum = PlayerPrefs.GetInt("hitEnemyNum", 0);
 	
 		for(int i = 0; i < GameAchievement.Length; i++) {
@@ -678,17 +678,17 @@ public class UIManager : MonoBehaviour
 	 	// Only the first shake stores the rest position, so overlapping shakes all return to the
 	 	// true origin instead of a shifted one.
 	 	if(isCameraShack == false) {
-            TempV3 = gameCameraTrans.localPosition;
+            shakeRestPos = gameCameraTrans.localPosition;
             isCameraShack = true;
-			TweenPosition.Begin(gameCameraTrans.gameObject, 0.1f, new Vector3(TempV3.x, TempV3.y - 20, TempV3.z));
+			TweenPosition.Begin(gameCameraTrans.gameObject, 0.1f, new Vector3(shakeRestPos.x, shakeRestPos.y - 20, shakeRestPos.z));
 		}
 		StartCoroutine(SetCameraRecover(0.4f));
     }
     public void SetCameraOffset() {
 	    if(isCameraShack == false) {
-            TempV3 = gameCameraTrans.localPosition;
+            shakeRestPos = gameCameraTrans.localPosition;
             isCameraShack = true;
-		 	TweenPosition.Begin(gameCameraTrans.gameObject, 0.1f, new Vector3(TempV3.x + 1, TempV3.y, TempV3.z + 1));
+		 	TweenPosition.Begin(gameCameraTrans.gameObject, 0.1f, new Vector3(shakeRestPos.x + 1, shakeRestPos.y, shakeRestPos.z + 1));
 		} 
 		StartCoroutine(SetCameraRecover(0.1f));
     }
@@ -699,11 +699,11 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public IEnumerator SetCameraRecover(float time) {
 		yield return new WaitForSeconds(time);
-		TweenPosition.Begin(gameCameraTrans.gameObject, 0.1f, TempV3);
+		TweenPosition.Begin(gameCameraTrans.gameObject, 0.1f, shakeRestPos);
 		yield return new WaitForSeconds(0.1f);
 		isCameraShack = false;
 	}
-    private Vector3 TempV3;
+    private Vector3 shakeRestPos;
 	
 	//胜利提示的变量
 	public Transform winTipPrefab;

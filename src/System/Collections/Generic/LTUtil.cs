@@ -46,17 +46,16 @@ namespace System.Collections.Generic
         public static string GenerateDeviceAndTimeHashGuid()
         {
             string s = SystemInfo.deviceUniqueIdentifier + DateTime.Now.Ticks;
-            byte[] value = new MD5CryptoServiceProvider().ComputeHash(Encoding.UTF8.GetBytes(s));
-            StringBuilder stringBuilder = new StringBuilder(value.Length * 2);
-            byte[] array = value;
-            foreach (byte b in array)
+            byte[] hash = new MD5CryptoServiceProvider().ComputeHash(Encoding.UTF8.GetBytes(s));
+            StringBuilder stringBuilder = new StringBuilder(hash.Length * 2);
+            foreach (byte b in hash)
             {
-                int num = b >> 4;
-                int num2 = b & 0xF;
+                int high = b >> 4;
+                int low = b & 0xF;
                 // Writes the low nibble before the high one, so the output is not the usual hex
                 // order of the hash.
-                stringBuilder.Append(ANON_PASSWORD_CHARS[num2]);
-                stringBuilder.Append(ANON_PASSWORD_CHARS[num]);
+                stringBuilder.Append(ANON_PASSWORD_CHARS[low]);
+                stringBuilder.Append(ANON_PASSWORD_CHARS[high]);
             }
             return stringBuilder.ToString();
         }
@@ -71,8 +70,7 @@ namespace System.Collections.Generic
             new RNGCryptoServiceProvider().GetBytes(randomBytes);
             for (int i = 0; i < ANON_PASSWORD_SIZE; i++)
             {
-                int num = randomBytes[i] % ANON_PASSWORD_CHARS.Length;
-                stringBuilder.Append(ANON_PASSWORD_CHARS[num]);
+                stringBuilder.Append(ANON_PASSWORD_CHARS[randomBytes[i] % ANON_PASSWORD_CHARS.Length]);
             }
             return stringBuilder.ToString();
         }
@@ -130,13 +128,12 @@ namespace System.Collections.Generic
             if (value is List<object>)
             {
                 List<object> list = (List<object>)value;
-                List<T> list2 = new List<T>(list.Count);
+                List<T> typed = new List<T>(list.Count);
                 foreach (object item in list)
                 {
-                    T val = (T)item;
-                    list2.Add(val);
+                    typed.Add((T)item);
                 }
-                return list2;
+                return typed;
             }
             if (value is Dictionary<string, object> && ((Dictionary<string, object>)value).Count == 0)
             {
@@ -294,35 +291,35 @@ namespace System.Collections.Generic
         /// Accepts a boxed long or a numeric string; a missing key, an unparsable string or any
         /// other type throws.
         /// </summary>
-        public static long GetOrParseLongOrThrow(this Dictionary<string, object> obj, string key)
+        public static long GetOrParseLongOrThrow(this Dictionary<string, object> dict, string key)
         {
             long result;
-            if (!obj.ContainsKey(key))
+            if (!dict.ContainsKey(key))
             {
                 throw new Exception("Expected argument " + key + " of type " + typeof(long).Name + " or string.");
             }
-            object obj2 = obj[key];
+            object value = dict[key];
             try
             {
                 // Only an exact boxed long unboxes here; an int or double falls through to the
                 // string path and throws.
-                result = (long)obj2;
+                result = (long)value;
             }
             catch (InvalidCastException)
             {
                 try
                 {
-                    string str = (string)obj2;
-                    long result2 = 0L;
-                    if (long.TryParse(str, out result2))
+                    string str = (string)value;
+                    long parsed = 0L;
+                    if (long.TryParse(str, out parsed))
                     {
-                        return result2;
+                        return parsed;
                     }
-                    throw new Exception("Expected argument " + key + " to have type " + typeof(long).Name + " or a parsable string, but was neither. It was type: " + obj2.GetType().Name + " with value: " + obj2);
+                    throw new Exception("Expected argument " + key + " to have type " + typeof(long).Name + " or a parsable string, but was neither. It was type: " + value.GetType().Name + " with value: " + value);
                 }
                 catch (InvalidCastException)
                 {
-                    throw new Exception("Expected argument " + key + " to have type " + typeof(long).Name + " or string, but had type " + obj2.GetType().Name);
+                    throw new Exception("Expected argument " + key + " to have type " + typeof(long).Name + " or string, but had type " + value.GetType().Name);
                 }
             }
             return result;
@@ -331,21 +328,21 @@ namespace System.Collections.Generic
         /// <summary>
         /// Unboxing needs the exact type, so a boxed int read as long throws with both type names.
         /// </summary>
-        public static T GetOrThrow<T>(this Dictionary<string, object> obj, string key)
+        public static T GetOrThrow<T>(this Dictionary<string, object> dict, string key)
         {
-            if (!obj.ContainsKey(key))
+            if (!dict.ContainsKey(key))
             {
                 throw new Exception("Expected argument " + key + " of type " + typeof(T).Name);
             }
             T result;
-            object obj2 = obj[key];
+            object value = dict[key];
             try
             {
-                result = (T)obj2;
+                result = (T)value;
             }
             catch (InvalidCastException)
             {
-                throw new Exception("Expected argument " + key + " to have type " + typeof(T).Name + " but had type " + obj2.GetType().Name);
+                throw new Exception("Expected argument " + key + " to have type " + typeof(T).Name + " but had type " + value.GetType().Name);
             }
             return result;
         }
@@ -358,22 +355,21 @@ namespace System.Collections.Generic
         {
             string operatingSystem = SystemInfo.operatingSystem;
             Regex regex = new Regex(" ");
-            string[] numbers = new string[0];
             string[] result = new string[0];
-            string[] array;
+            string[] words;
             try
             {
-                array = regex.Split(operatingSystem);
+                words = regex.Split(operatingSystem);
             }
             catch (Exception)
             {
-                return numbers;
+                return result;
             }
-            if (array.Length <= 0)
+            if (words.Length <= 0)
             {
                 return result;
             }
-            string input = array[array.Length - 1];
+            string input = words[words.Length - 1];
             try
             {
                 return Regex.Split(input, "\\.");
