@@ -31,8 +31,8 @@ public class BulletAttribute : MonoBehaviour {
     {
         if (UIManager.gameFacilityValue == 2)//手机
         {
-            // Normal-difficulty damage is scaled once per Start, for example 10 becomes 15; a pooled object
-            // keeps the scaled value.
+            // Normal-difficulty damage is scaled once per Start, for example 10 becomes 15; a pooled
+            // object keeps the scaled value.
             damage = (int)(damage*1.5f);
         }        
         thisTrans = transform;

@@ -76,8 +76,8 @@ public class GameCenter : MonoBehaviour
     /// <param name="str"></param>
     void initCallback(string str)
     {
-        // The first three steps write through GamePlayer.Instance, so GamePlayer must have run Awake before
-        // the SDK calls back.
+        // The first three steps write through GamePlayer.Instance, so GamePlayer must have run
+        // Awake before the SDK calls back.
         GetNickName();
         GetChannelId();
         GetUid();

@@ -18,7 +18,8 @@ public class NpcTank : NpcPlane {
 	}
 	
 	/// <summary>
-	/// Sets the path points and speed that Move follows each Update; an empty path leaves the tank still.
+	/// Sets the path points and speed that Move follows each Update; an empty path leaves the
+	/// tank still.
 	/// </summary>
 	public void InitValue(Vector3[] MovePos, float Speed){
 		movePos=MovePos;
